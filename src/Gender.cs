@@ -1,0 +1,13 @@
+/*
+ * Player gender, with UNKNOW as zero so an unset value reads as unknown.
+ */
+using UnityEngine;
+using AN;
+
+public enum Gender {
+	
+	UNKNOW = 0,
+	MALE = 1,
+	FEMALE = 2
+	
+}

@@ -1,0 +1,5 @@
+public class HttpErrorEntity
+{
+    public int errorcode { get; set; }
+    public string msg { get; set; }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+// 魔法实心小球
+public class MagicFixedBall : CommonBall { 
+    // Use this for initialization
+    void Start()
+    {
+        type = BallColor.X;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class SkullBall : FixedBall
+{
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override void shootDestory()
+    {
+    }
+}

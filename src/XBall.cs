@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class XBall : MoveBall
+{
+    public override void collision()
+    {
+    }
+    public override void shootDestory()
+    {
+        Destroy(this);
+    }
+    void Start()
+    {
+    
+    }
+    void Update()
+    {
+        
+    }
+}

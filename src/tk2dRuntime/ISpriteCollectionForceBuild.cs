@@ -1,0 +1,15 @@
+/*
+ * Contract for objects that report whether they use a given sprite collection and can rebuild on
+ * demand.
+ */
+using UnityEngine;
+
+
+namespace tk2dRuntime
+{
+	public interface ISpriteCollectionForceBuild
+	{
+		bool UsesSpriteCollection( tk2dSpriteCollectionData spriteCollection );
+		void ForceBuild();
+	}
+}

@@ -1,0 +1,13 @@
+/*
+ * Bit flags for flipping and rotating a tile, placed at bits 24 to 26 so they combine with |.
+ */
+using UnityEngine;
+
+[System.Flags]
+public enum tk2dTileFlags {
+	None	= 0,
+
+	FlipX	= 0x01000000,
+	FlipY	= 0x02000000,
+	Rot90	= 0x04000000,
+}
