@@ -83,7 +83,7 @@ public class BeamBall : MoveBall
 		}
 
 		BallGroupManager obj = GameObject.Find("tk2dCamera").GetComponent<BallGroupManager>();
-		FixedBall downFb = obj.GetBottomBall();
+		obj.GetBottomBall();
 		
 		GameLogic.instance.MaxHits = destroyCount > 0 ? GameLogic.instance.MaxHits + 1 : 0;
 		ScoreManager.instance.AddScore(destroyCount, GameLogic.instance.MaxHits, 1);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 
 // 3*3 bomb
 public class BombBall : MoveBall

@@ -51,7 +51,7 @@ public class CommonBall : FixedBall
 
     public override bool accrossAble(MoveBall ball)
     {
-        if (type == BallColor.NONE || type == BallColor.KEY)
+        if (type == BallColor.Empty || type == BallColor.KEY)
         {
             return true;
         }

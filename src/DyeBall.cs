@@ -40,7 +40,7 @@ public class DyeBall : ToolBall {
             }
 			#region 变化
 			CommonBall cmBall = fixedBall as CommonBall;
-            if (cmBall != null && (cmBall.type == BallColor.KEY || cmBall.type == BallColor.NONE || cmBall.type == color))
+            if (cmBall != null && (cmBall.type == BallColor.KEY || cmBall.type == BallColor.Empty || cmBall.type == color))
             {
                 continue;	
             }

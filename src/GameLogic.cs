@@ -860,7 +860,7 @@ public class GameLogic : MonoBehaviour
                     if (hasXMatch)
                     {
                         newType = tempBall.type;
-                        if (newType == BallColor.KEY || newType == BallColor.NONE)
+                        if (newType == BallColor.KEY || newType == BallColor.Empty)
                         {
                             continue;
                         }

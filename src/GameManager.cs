@@ -294,7 +294,7 @@ public class GameManager : MonoBehaviour
 					
 					if (fixballs is CommonBall) {
 						CommonBall comBallss = fixballs as CommonBall;
-						if (comBallss.type == BallColor.EMPTY) {
+						if (comBallss.type == BallColor.Empty) {
 							count++;
 							comBallss.shootDestory (group.ballGroup, true);
 							_audio.destroyEmptyBall.Play ();

@@ -3,11 +3,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using com.mailbox.game;
 using BubbleGame.Scripts.View;
 using BubbleGame.Scripts;
-using BubbleGame.Scripts.Request;
-using BubbleGame.Scripts.Response;
 using LitJson;
 using cn.sharesdk.unity3d;
 

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Adv;
-using System.Bll;
-using System.Model;
-using System.Common;
 
 public class GameWidget : MonoBehaviour
 {
@@ -199,13 +195,13 @@ public class GameWidget : MonoBehaviour
 
             /******增加游戏数据统计*********/
             var time = ScoreManager.instance.CalculateTime();
-            var stagePoint = ScoreManager.instance.CurrentScore.EasyDecode();
-            var PetAdd = (int)(ScoreManager.instance.CurrentScore.EasyDecode() * Pet.ScoreAdd);
+            var stagePoint = Code.EasyDecode(ScoreManager.instance.CurrentScore);
+            var PetAdd = (int)(Code.EasyDecode(ScoreManager.instance.CurrentScore) * Pet.ScoreAdd);
             var TimeAdd = Mathf.RoundToInt((Constants.StageTime - time) * 50);
             TimeAdd = TimeAdd > 0 ? TimeAdd : 0;
             ScoreManager.instance.QuickAddScore(PetAdd);
             ScoreManager.instance.QuickAddScore(TimeAdd);
-            score = ScoreManager.instance.CurrentScore.EasyDecode();
+            score = Code.EasyDecode(ScoreManager.instance.CurrentScore);
             UI.StartCoroutine("DataSumbit");
 
             UI.panelSuccess.SetActive(true);

@@ -2,7 +2,6 @@
  * Player gender, with UNKNOW as zero so an unset value reads as unknown.
  */
 using UnityEngine;
-using AN;
 
 public enum Gender {
 	

@@ -1,7 +1,3 @@
-using System.Model;
-using System.Bll;
-using System.Common;
-using System.Adv;
 
 public class LaunchBallRatioStruct
 {

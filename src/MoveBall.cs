@@ -1,32 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Code = BubbleGame.EasyEncode.Code;
-public struct MoveBallMotionParam
-{
-    public float offset;
-    public bool rebound; //是否碰壁反弹
-    public bool throughout; //是否穿透小球
-}
-public struct MoveBallMotionResult
-{
-    public Vector3 position;
-    /// <summary>
-    /// 碰到小球
-    /// </summary>
-    public bool isCollideBall;
-    /// <summary>
-    /// 碰到四周边界
-    /// </summary>
-    public bool isCollideBorder;
-    public bool isUpCollider; //向上碰撞
-    /// <summary>
-    /// 到达球组顶部
-    /// </summary>
-    public bool isBallGroupTop;
-    public bool isStartTop;
-    public FixedBall[] collisionBalls;
-}
 
 public class MoveBall : MonoBehaviour, IBall
 {
@@ -280,7 +254,7 @@ public class MoveBall : MonoBehaviour, IBall
             if (tempFixedball as CommonBall != null)
             {
                 CommonBall commonBall = tempFixedball as CommonBall;
-                if (commonBall.type == BallColor.EMPTY)
+                if (commonBall.type == BallColor.Empty)
                 {
                     Debug.LogWarning("--Rook-- MoveBall::ModifyBallPosition->fixedball is empty ball.");
                 }

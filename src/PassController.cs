@@ -1,5 +1,4 @@
 using System;
-using System.Adv;
 using UnityEngine;
 using Random = System.Random;
 

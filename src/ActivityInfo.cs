@@ -1,0 +1,9 @@
+/*
+ * One activity notice of a Notice server reply.
+ */
+public class ActivityInfo
+{
+	public ActivityInfo ()
+	{
+	}
+}
