@@ -219,7 +219,7 @@ public class LevelManager : MonoBehaviour
             switch (Constants.CurrPage)
             {
                 case PageName.Select:
-                    Application.LoadLevel("MainMenu");
+                    Application.LoadLevel("Menu");
                     break;
                 case PageName.Shop:
                     ShowLevelPage();
@@ -448,7 +448,7 @@ public class LevelManager : MonoBehaviour
 
     public void GoBack()
     {
-        Application.LoadLevel("MainMenu");
+        Application.LoadLevel("Menu");
     }
 
 

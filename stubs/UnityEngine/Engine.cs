@@ -41,7 +41,7 @@ namespace UnityEngine
         /// <summary>Starts a fresh engine: no objects, game time at 0, the settings back to their defaults.</summary>
         public static void Reset()
         {
-            objects.Clear(); posted.Clear(); pendingAwake.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
+            objects.Clear(); Errors.Clear(); posted.Clear(); pendingAwake.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
             Time.time = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; fixedClock = 0;
             Input.Clear(); pendingScene = null; CurrentScene = null; QuitRequested = false; loading = 0;
             Resources.Clear();
@@ -103,8 +103,8 @@ namespace UnityEngine
         {
             if (c.awoken || c.destroyed) return;
             c.awoken = true;
-            Call(c, "Awake", null, false);
-            Call(c, "OnEnable", null, false);
+            Safe(c, "Awake");
+            Safe(c, "OnEnable");
         }
 
         static MethodInfo Find(Type type, string name, int args)
@@ -128,6 +128,21 @@ namespace UnityEngine
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); return null; }
         }
 
+        /// <summary>The exceptions that scripts threw; Unity logs them and goes on with the frame.</summary>
+        public static readonly List<string> Errors = new List<string>();
+        static object Safe(object target, string name, object arg = null, bool withArg = false)
+        {
+            try { return Call(target, name, arg, withArg); }
+            catch (Exception e)
+            {
+                string where = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+                string msg = "[exception] " + e.GetType().Name + ": " + e.Message + " " + where;
+                Errors.Add(msg);
+                Log(msg);
+                return null;
+            }
+        }
+
         static bool Live(Component c)
         {
             return !c.destroyed && c.awoken && c.gameObject.activeInHierarchy && (!(c is Behaviour) || ((Behaviour)c).enabled);
@@ -138,7 +153,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour && Live(c)) Call(c, name, arg, arg != null);
+                    if (c is MonoBehaviour && Live(c)) Safe(c, name, arg, arg != null);
         }
 
         static readonly List<Action> posted = new List<Action>();
@@ -154,7 +169,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour && Live(c) && !c.started) { c.started = true; Call(c, "Start", null, false); }
+                    if (c is MonoBehaviour && Live(c) && !c.started) { c.started = true; Safe(c, "Start"); }
             fixedClock += Time.deltaTime;
             while (fixedClock >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
@@ -180,7 +195,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour && Live(c) && c.started) Call(c, message, null, false);
+                    if (c is MonoBehaviour && Live(c) && c.started) Safe(c, message);
         }
 
         // ---- Invoke ----
@@ -196,7 +211,7 @@ namespace UnityEngine
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
                 if (Time.time + 1e-4f < i.at) continue;
                 if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-                if (i.owner.gameObject.activeInHierarchy && i.owner.enabled) Call(i.owner, i.method, null, false);
+                if (i.owner.gameObject.activeInHierarchy && i.owner.enabled) Safe(i.owner, i.method);
             }
         }
 
@@ -233,7 +248,10 @@ namespace UnityEngine
             while (co.stack.Count > 0)
             {
                 IEnumerator top = co.stack.Peek();
-                if (!top.MoveNext()) { co.stack.Pop(); continue; }
+                bool more = false;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Errors.Add("[exception] " + e.GetType().Name + ": " + e.Message); Log(Errors[Errors.Count - 1] + " " + e.StackTrace.Split('\n')[0].Trim()); co.stack.Clear(); break; }
+                if (!more) { co.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
                 if (y is WaitForSeconds) ((WaitForSeconds)y).until = Time.time + ((WaitForSeconds)y).seconds;
@@ -262,7 +280,7 @@ namespace UnityEngine
             Component comp = obj as Component;
             if (comp != null && !(comp is Transform))
             {
-                if (comp.awoken) Call(comp, "OnDestroy", null, false);
+                if (comp.awoken) Safe(comp, "OnDestroy");
                 comp.destroyed = true;
                 comp.gameObject.components.Remove(comp);
                 return;
@@ -270,7 +288,7 @@ namespace UnityEngine
             GameObject go = obj as GameObject ?? comp.gameObject;
             foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
             foreach (Component c in go.components.ToArray())
-                if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy", null, false);
+                if (c.awoken && c is MonoBehaviour) Safe(c, "OnDestroy");
             foreach (Component c in go.components) c.destroyed = true;
             go.destroyed = true;
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
