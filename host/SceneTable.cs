@@ -22,8 +22,6 @@ public static partial class SceneTable
         Engine.EndLoad();
     }
 
-    static partial void RegisterGamePrefabs();
-
     public static GameObject PopWindowPrefab, GiftWindowPrefab;
 
     // ---- helpers ----

@@ -367,7 +367,7 @@ public class ResourceInit
         
 
             //每一行有 8 个数据
-            for (int j = 0; j <= Constants.BALLGROUPWIDTH; j++)
+            for (int j = 0; j < Constants.BALLGROUPWIDTH; j++)
             {
 
                 //两位秘钥

@@ -73,8 +73,9 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
-        /// <summary>A unit box around the object, scaled as the object is.</summary>
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+        /// <summary>The size of what is drawn, before the object's scale; the scene sets it.</summary>
+        public Vector3 size = Vector3.one;
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size)); } }
     }
 
     public class Material : Object

@@ -12,7 +12,12 @@ namespace UnityEngine
     {
         string _name;
         internal bool destroyed;
-        public string name { get { return _name; } set { _name = value; } }
+        /// <summary>A component's name is its object's name.</summary>
+        public string name
+        {
+            get { Component c = this as Component; return c != null && c.gameObject != null ? c.gameObject.name : _name; }
+            set { Component c = this as Component; if (c != null && c.gameObject != null) c.gameObject.name = value; else _name = value; }
+        }
 
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static implicit operator bool(Object exists) { return !IsNull(exists); }
@@ -193,6 +198,7 @@ namespace UnityEngine
                 if (_parent != null) _parent.children.Remove(this);
                 _parent = value;
                 if (value != null) value.children.Add(this);
+                if (value != null && value.root.gameObject.isAsset && !gameObject.isAsset) Engine.MakeAsset(gameObject);
                 position = p; rotation = r;
                 Vector3 ps = value == null ? Vector3.one : value.lossyScale;
                 localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
