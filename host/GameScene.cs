@@ -221,14 +221,14 @@ public static partial class SceneTable
         BallColor[] colors = { BallColor.RED, BallColor.GREEN, BallColor.BLUE, BallColor.GOLDEN, BallColor.PURPLE, BallColor.ORANGE, BallColor.SKYBLUE };
         for (int i = 0; i < names.Length; i++)
         {
-            Ball("Prefab/" + names[i] + " Ball", colors[i], typeof(CommonBall), typeof(MoveBall));
+            Ball("Prefab/" + names[i] + " Ball", colors[i], typeof(CommonBall));
             Ball("Prefab/" + names[i] + " D Ball", colors[i], typeof(DyeBall));
             Ball("Prefab/" + names[i] + " S Ball", colors[i], typeof(SplitBall));
         }
         Ball("Prefab/Treasure", BallColor.KEY, typeof(CommonBall));
         Ball("Prefab/Empty Ball", BallColor.Empty, typeof(CommonBall));
         Prefab("Prefab/Coin", typeof(CoinBall));
-        Ball("Prefab/Color Ball", BallColor.X, typeof(ColorXBall), typeof(XBall));
+        Ball("Prefab/Color Ball", BallColor.X, typeof(ColorXBall));
         Prefab("Prefab/Vortex", typeof(TrapBall));
         Prefab("Prefab/Wind-Fire Ring", typeof(WindBall));
         Prefab("Prefab/Fly Bomb", typeof(BombBall));

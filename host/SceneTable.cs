@@ -81,9 +81,10 @@ public static partial class SceneTable
         return root;
     }
 
+    /// <summary>The interface's root: it lies behind the board's camera, so its colliders never take the board's rays.</summary>
     static GameObject UIRoot(string name = "UI Root (2D)")
     {
-        GameObject root = Obj(name);
+        GameObject root = Obj(name, null, 0, 0, -100);
         root.AddComponent<UIPanel>();
         return root;
     }

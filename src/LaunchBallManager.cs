@@ -235,6 +235,8 @@ public class LaunchBallManager : MonoBehaviour
     {
         GameObject go = Instantiate(prefab, point.position, Quaternion.identity) as GameObject;
         go.transform.parent = transform;
-        return go.GetComponent<MoveBall>();
+        //颜色球预制只有固定球部分，发射时加上飞行部分
+        MoveBall ball = go.GetComponent<MoveBall>();
+        return ball != null ? ball : go.AddComponent<MoveBall>();
     }
 }

@@ -135,7 +135,7 @@ namespace UnityEngine
             try { return Call(target, name, arg, withArg); }
             catch (Exception e)
             {
-                string where = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+                string where = e.StackTrace == null ? "" : string.Join(" < ", e.StackTrace.Split('\n'), 0, Math.Min(3, e.StackTrace.Split('\n').Length)).Replace("   at ", "").Trim();
                 string msg = "[exception] " + e.GetType().Name + ": " + e.Message + " " + where;
                 Errors.Add(msg);
                 Log(msg);
