@@ -9,6 +9,8 @@ public static class Host
     public static Player Start(string scene)
     {
         Store.Fresh();
+        Constants.TestMode = false;
+        Constants.GuideMode = false;
         Logs.Clear();
         Engine.Log = s => Logs.Add(s);
         Player player = new Player();

@@ -41,6 +41,7 @@ namespace UnityEngine
         /// <summary>Starts a fresh engine: no objects, game time at 0, the settings back to their defaults.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); Errors.Clear(); posted.Clear(); pendingAwake.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
             Time.time = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; fixedClock = 0;
             Input.Clear(); pendingScene = null; CurrentScene = null; QuitRequested = false; loading = 0;

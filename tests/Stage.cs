@@ -1,0 +1,49 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>Plays the Game scene on a level file of the test's own, through the game's TestMode.</summary>
+public static class Stage
+{
+    public const string Meta = "{\"score1\":100,\"score2\":200,\"score3\":300,\"total\":20,\"boss\":0,\"bosslv\":0,\"time\":60,\"order\":\"\"}";
+
+    public static Player Play(string grid, string meta = Meta)
+    {
+        string file = Path.Combine(Path.GetTempPath(), "bubble-level-" + Path.GetRandomFileName() + ".txt");
+        File.WriteAllText(file, grid + "\n" + meta);
+        Store.Fresh();
+        Host.Logs.Clear();
+        Engine.Log = s => Host.Logs.Add(s);
+        Constants.GuideMode = false;
+        Constants.TestMode = true;
+        PlayerPrefs.SetString("LevelName", "5");
+        PlayerPrefs.SetString("FilePath", file);
+        Player p = new Player();
+        p.Start("Game");
+        p.Wait(3.5f);
+        return p;
+    }
+
+    public static BallGroupManager Group { get { return GameObject.Find("tk2dCamera").GetComponent<BallGroupManager>(); } }
+    public static GameManager Manager { get { return GameObject.Find("Game Manager").GetComponent<GameManager>(); } }
+
+    /// <summary>The kind of ball at a cell, "." when it is empty.</summary>
+    public static string At(int row, int col)
+    {
+        FixedBall b = Group.ballGroup[col, row];
+        return b == null ? "." : Board.Name(b);
+    }
+
+    /// <summary>Clicks at a point of the board (world units), and lets the shot fly.</summary>
+    public static void Shoot(Player p, Vector3 world, float wait = 1.5f)
+    {
+        Vector3 s = Camera.main.WorldToScreenPoint(world);
+        p.Click(s.x, s.y);
+        p.Wait(wait);
+    }
+
+    /// <summary>Aims at the cell just below the given one.</summary>
+    public static void ShootBelow(Player p, int row, int col, float wait = 1.5f)
+    {
+        Shoot(p, Group.GetRealPos(new VectorCoor(col, row)) + new Vector3(0, -4.6f, 0), wait);
+    }
+}
