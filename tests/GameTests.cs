@@ -73,4 +73,107 @@ public class GameTests
         Assert.Null(GameObject.Find("Ball_2_4"));
         Assert.Empty(Engine.Errors);
     }
+
+    const string Sinking = ",\"speed\":6";
+
+    [Fact]
+    public void J29_TheFieldSinksPastTheDangerLineToTheDeathLine()
+    {
+        Player p = Stage.Play(Rows, Order("2&2", Sinking));
+        float top = Stage.Group.ballGroupTran.position.y;
+        p.Wait(20);
+        Assert.True(Stage.Group.ballGroupTran.position.y < top - 10);
+        Assert.NotNull(GameObject.Find("Sprite Danger"));
+        Assert.True(Stage.Manager.isDanger);
+        p.Wait(10);
+        Assert.Equal(GameState.FAIL, Stage.Manager.gameState);
+    }
+
+    [Fact]
+    public void J30_TheNextBallWaitsAndSwapsWithTheLaunchBall()
+    {
+        Player p = Stage.Play(Rows, Order("1&3&2"));
+        LaunchBallManager launch = LaunchBallManager.instance;
+        Assert.Equal("RED", Board.Name(launch.launchBall));
+        Assert.Equal("BLUE", Board.Name(launch.nextBall));
+        p.Tap("Sprite Change Ball");
+        Assert.Equal("BLUE", Board.Name(launch.launchBall));
+        Assert.Equal("RED", Board.Name(launch.nextBall));
+        Stage.Shoot(p, new Vector3(20f, 0f));
+        Assert.Equal("RED", Board.Name(launch.launchBall));
+        Assert.Equal("GREEN", Board.Name(launch.nextBall));
+        Assert.True(launch.beReady);
+    }
+
+    [Fact]
+    public void J35_PauseByEscapeAndResumeByThePlayButton()
+    {
+        Player p = Stage.Play(Rows, Order("2&2"));
+        p.Command("key Escape");
+        Assert.Equal(GameState.PAUSE, Stage.Manager.gameState);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.NotNull(GameObject.Find("Panel(Pause)"));
+        Assert.False(GameObject.Find("Button Pause").GetComponent<Collider>().enabled);
+        p.Tap("Button Play");
+        p.Wait(0.5f);
+        Assert.Equal(GameState.START, Stage.Manager.gameState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Stage.Manager.isGameFinish);
+    }
+
+    [Fact]
+    public void J39_AFailedStageIsRevivedWithAnOwnedReviveTool()
+    {
+        Player p = Stage.Play(Rows, Order("2&2", Sinking));
+        BallsBll.PurchaseEffect(2);
+        p.Wait(30);
+        Assert.Equal("是否使用复活药水", Host.Find<UILabel>("Content").text);
+        p.Tap("Button Confirm");
+        p.Wait(3);
+        Assert.Equal(GameState.START, Stage.Manager.gameState);
+        Assert.True(Stage.Group.ballGroupTran.position.y > 0);
+        Assert.Equal(0, BallsBll.GetUserTool(8).Numb);
+    }
+
+    [Fact]
+    public void J40_WithoutAReviveToolTheOfferIsDeclinedAndTheStageIsLost()
+    {
+        Player p = Stage.Play(Rows, Order("2&2", Sinking));
+        MMPay.GetInstance().SetCallBackName("Game Manager");
+        p.Wait(30);
+        Assert.Equal("增强复活", Host.Find<UILabel>("Title").text);
+        p.Tap("Button Confirm");
+        p.Wait(3);
+        Assert.Contains("Buy YOUR_PAY_CODE_08 GameRevife", com.unity3d.player.UnityPlayer.Calls);
+        Assert.NotNull(GameObject.Find("Panel(Fail)"));
+        Assert.Equal("1", Host.Find<UILabel>("Label Stage").text);
+    }
+
+    [Fact]
+    public void J41_HittingTheKeyBallWinsTheStageAndSavesTheRecord()
+    {
+        Player p = Stage.Play(Rows, Order("2&2"));
+        Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 2)), 10);
+        Assert.Equal(GameState.SUCCESS, Stage.Manager.gameState);
+        Assert.NotNull(GameObject.Find("Panel(Success)"));
+        Assert.True(GameObject.Find("Star3").activeInHierarchy);
+        UserScore record = BallsBll.GetStageInfo()[0];
+        Assert.True(record.HighScores > 0);
+        Assert.Equal(record.HighScores.ToString(), Host.Find<UILabel>("Label Score").text);
+        Assert.Equal(1, record.WinNum);
+        BallsBll.GetUserInfo();
+        Assert.Equal(1, UserInfo.Stage);
+    }
+
+    [Fact]
+    public void J43_RestartCostsOneEnergyAndReloadsTheStage()
+    {
+        Player p = Stage.Play(Rows, Order("2&2"));
+        p.Command("key Escape");
+        p.Tap("Button Restart");
+        p.Wait(0.5f);
+        BallsBll.GetUserInfo();
+        Assert.Equal(4, UserInfo.Energy);
+        Assert.Equal("Game", Engine.CurrentScene);
+    }
 }
