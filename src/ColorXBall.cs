@@ -5,6 +5,7 @@ public class ColorXBall : CommonBall {
 
 	// Use this for initialization
 	void Start () {
+        base.Start();
         type = BallColor.X;
 	}
 	

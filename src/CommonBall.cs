@@ -11,7 +11,7 @@ public class CommonBall : FixedBall
 	public List<BallColor> matchTypes = null;
 
     // Use this for initialization
-    void Start()
+    protected void Start()
     {
 		matchTypes = new List<BallColor>();
         ballGroupManager = GameObject.Find("tk2dCamera").GetComponent<BallGroupManager>();

@@ -5,6 +5,7 @@ public class MagicFixedBall : CommonBall {
     // Use this for initialization
     void Start()
     {
+        base.Start();
         type = BallColor.X;
     }
 
