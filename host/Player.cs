@@ -55,7 +55,10 @@ public class Player
     /// <summary>A touch on a control, as NGUI's camera sends OnClick to the object under it.</summary>
     public string Tap(string name)
     {
-        GameObject go = Controls().FirstOrDefault(c => c.name == name) ?? GameObject.Find(name);
+        int hash = name.LastIndexOf('#'), nth = 1;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
+        else nth = 1;
+        GameObject go = Controls().Where(c => c.name == name).Skip(nth - 1).FirstOrDefault() ?? GameObject.Find(name);
         if (go == null || !IsControl(go))
         {
             GUI.Pressed = name;
@@ -108,12 +111,17 @@ public class Player
         sb.Append("scene: ").Append(Engine.CurrentScene).Append('\n');
         GameObject[] all = Engine.Objects().Where(o => o.activeInHierarchy).ToArray();
         sb.Append("panels: ").Append(string.Join(", ", all.Where(o => o.GetComponent<UIPanel>() != null).Select(o => o.name))).Append('\n');
+        string last = null;
         foreach (GameObject o in all)
         {
             UILabel l = o.GetComponent<UILabel>();
             tk2dTextMesh t = o.GetComponent<tk2dTextMesh>();
             string text = l != null ? l.text : t != null ? t.text : null;
-            if (!string.IsNullOrEmpty(text)) sb.Append("label ").Append(o.name).Append(": ").Append(text.Replace("\n", " / ")).Append('\n');
+            if (string.IsNullOrEmpty(text)) continue;
+            // labels of one name in a row (the map's 72 stages) share a line
+            if (o.name == last) sb.Length--; else sb.Append("label ").Append(o.name).Append(':');
+            sb.Append(' ').Append(text.Replace("\n", " / ")).Append('\n');
+            last = o.name;
         }
         GUI.Drawn.Clear();
         Engine.Broadcast("OnGUI");

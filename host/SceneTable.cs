@@ -19,6 +19,7 @@ public static partial class SceneTable
         Resources.Register("Prefab/UI Prefabs/PopWindow Game", Window("PopWindow Game", false));
         Resources.Register("Prefab/UI Prefabs/GiftWindow Game", Window("GiftWindow Game", true));
         RegisterGamePrefabs();
+        RegisterSelectPrefabs();
         Engine.EndLoad();
     }
 
