@@ -6,9 +6,10 @@ public static class Host
 {
     public static readonly List<string> Logs = new List<string>();
 
-    public static Player Start(string scene)
+    public static Player Start(string scene, System.Action setup = null)
     {
         Store.Fresh();
+        if (setup != null) setup();
         Constants.TestMode = false;
         Constants.GuideMode = false;
         Logs.Clear();
