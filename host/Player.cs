@@ -12,8 +12,19 @@ public class Player
     /// <summary>One frame: the game runs at 30 frames a second of game time.</summary>
     public const float Frame = 1f / 30;
 
+    static GameServer server;
+
+    /// <summary>The game's web server runs on this machine; every request of the game goes there.</summary>
+    static void StartServer()
+    {
+        if (server != null || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("BUBBLE_SERVER"))) return;
+        server = new GameServer(System.IO.Path.Combine(Resources.Root, "Levels"), System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer", "users.json"));
+        Environment.SetEnvironmentVariable("BUBBLE_SERVER", server.Url);
+    }
+
     public void Start(string scene)
     {
+        StartServer();
         Engine.Reset();
         Application.platform = RuntimePlatform.Android;
         SceneTable.Register();
@@ -47,8 +58,9 @@ public class Player
                 Input.Press(key); Run(1); Input.Release(key); Run(1);
                 return "";
             case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+            case "type": return Type(arg);
             case "show": return Show();
-            default: return "commands: tap NAME, click X Y, key NAME, wait SECONDS, show, quit\n";
+            default: return "commands: tap NAME[#N], click X Y, key NAME, type NAME TEXT, wait SECONDS, show, quit\n";
         }
     }
 
@@ -71,6 +83,17 @@ public class Player
         try { go.SendMessage("OnClick"); }
         catch (Exception e) { Debug.Log("[exception] " + e.GetType().Name + ": " + e.Message); }
         Run(1);
+        return "";
+    }
+
+    /// <summary>Types into an input: the text goes to the label named NAME.</summary>
+    public string Type(string arg)
+    {
+        int space = arg.IndexOf(' ');
+        GameObject go = space > 0 ? GameObject.Find(arg.Substring(0, space)) : null;
+        UILabel label = go == null ? null : go.GetComponent<UILabel>();
+        if (label == null) return "no input named " + arg + "\n";
+        label.text = arg.Substring(space + 1);
         return "";
     }
 

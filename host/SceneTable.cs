@@ -11,6 +11,8 @@ public static partial class SceneTable
         Engine.Scenes["Menu"] = Menu;
         Engine.Scenes["Loading"] = Loading;
         Engine.Scenes["Load"] = Load;
+        Engine.Scenes["SceneTest"] = SceneTest;
+        Engine.Scenes["httptest"] = HttpTest;
         Engine.BuildOrder.Clear();
         Engine.BuildOrder.AddRange(new[] { "LaunchScene", "Menu", "Select", "Loading", "Game", "Load", "SceneTest", "httptest" });
         Engine.BeginLoad();
@@ -128,6 +130,23 @@ public static partial class SceneTable
         loading.Bar = Add<UIProgressBar>("Progress Bar", root);
         loading.Ball = Add<UISprite>("Ball", root);
         Label("Label Loading", root, "Loading...");
+    }
+
+    static void SceneTest()
+    {
+        GameObject root = UIRoot();
+        GameObject tester = Obj("Test Scene", root);
+        TestScene test = tester.AddComponent<TestScene>();
+        test.label = Label("Input", root);
+        test.Result = Label("Result", root);
+        Button("Button Download", root, tester, "DownLoad");
+        Button("Button Start", root, tester, "StartGame");
+    }
+
+    static void HttpTest()
+    {
+        Obj("HttpManager").AddComponent<HttpManager>();
+        Obj("httptest").AddComponent<httptest>();
     }
 
     static void Load()

@@ -37,9 +37,8 @@ public class AppFlowTests
         Assert.InRange(bar.value, 0.45f, 0.6f);
         Assert.Contains(Host.Find<UISprite>("Ball").spriteName, new[] { "红", "黄", "橙", "白", "粉", "蓝", "绿" });
         Assert.Contains("SetCallBackObj Game Manager", com.unity3d.player.UnityPlayer.Calls);
-        LoadingManager loading = Host.Find<LoadingManager>("Loading Manager");
         p.Wait(1);
-        Assert.NotNull(loading.asyn);
+        Assert.Equal("Game", Engine.CurrentScene);
     }
 
     [Fact]

@@ -142,6 +142,7 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly System.Threading.Tasks.Task<HttpResponseMessage> request;
+        readonly long frame = Time.frame;
         string _text, _error;
 
         public WWW(string url) : this(url, null) { }
@@ -159,7 +160,8 @@ namespace UnityEngine
             return string.IsNullOrEmpty(server) ? u : new Uri(new Uri(server), u.PathAndQuery);
         }
 
-        public bool isDone { get { return request.IsCompleted; } }
+        /// <summary>Never in the frame that made the request; from the next frame on, once the reply is in (the frame waits for it).</summary>
+        public bool isDone { get { return Time.frame > frame && ((IAsyncResult)request).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)); } }
         public string error { get { Finish(); return _error; } }
         public string text { get { Finish(); return _text ?? ""; } }
 
