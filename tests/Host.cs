@@ -12,6 +12,7 @@ public static class Host
         if (setup != null) setup();
         Constants.TestMode = false;
         Constants.GuideMode = false;
+        Constants.FromGuide = false;
         Logs.Clear();
         Engine.Log = s => Logs.Add(s);
         Player player = new Player();

@@ -14,6 +14,7 @@ public static class Stage
         Host.Logs.Clear();
         Engine.Log = s => Host.Logs.Add(s);
         Constants.GuideMode = false;
+        Constants.FromGuide = false;
         Constants.TestMode = true;
         PlayerPrefs.SetString("LevelName", "5");
         PlayerPrefs.SetString("FilePath", file);
