@@ -13,6 +13,7 @@ public static class Host
         Constants.TestMode = false;
         Constants.GuideMode = false;
         Constants.FromGuide = false;
+        com.unity3d.player.UnityPlayer.paid = false;
         Logs.Clear();
         Engine.Log = s => Logs.Add(s);
         Player player = new Player();

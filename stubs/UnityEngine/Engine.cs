@@ -158,13 +158,13 @@ namespace UnityEngine
         }
 
         static readonly List<Action> posted = new List<Action>();
-        /// <summary>Runs an action on the main thread at the start of the next frame, as messages from plugins arrive.</summary>
+        /// <summary>Runs an action on the main thread once the next frame has ended, as messages from plugins arrive.</summary>
         public static void Post(Action action) { posted.Add(action); }
 
         /// <summary>Runs one frame of dt seconds (before time scale).</summary>
         public static void Step(float dt)
         {
-            foreach (Action a in posted.ToArray()) { posted.Remove(a); a(); }
+            Action[] arrived = posted.ToArray();
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -182,6 +182,7 @@ namespace UnityEngine
             RunRoutines(false);
             Each("LateUpdate");
             RunRoutines(true);
+            foreach (Action a in arrived) { posted.Remove(a); a(); }
             Input.EndFrame();
             EndFrame();
             if (pendingScene != null)
