@@ -45,9 +45,7 @@ public static partial class SceneTable
         cam.orthographicSize = 44.4f;
 
         // the board
-        GameObject bg = Obj("Sprite BG", null, 0, 5, 5);
-        BoxCollider bgBox = bg.AddComponent<BoxCollider>();
-        bgBox.size = new Vector3(50, 76, 1);
+        Obj("Sprite BG", null, 0, -2, 5).AddComponent<BoxCollider>();
         GameObject groupObj = Obj("Ball Group");
         GameObject start = Obj("Start Point", groupObj, -21.4f, 115f);
         GameObject bossCenter = Obj("Boss Scale Center", start, 21.4f, 8f);
@@ -72,10 +70,13 @@ public static partial class SceneTable
         Obj("Path Point P2 3", null, 8f, -38f);
         Obj("Path Point 4", null, 0, -38f);
         Obj("Path Point 5", null, 0, -33f);
-        Obj("Jun", null, 0, -33f);
-        Sprite("Sprite Ball Bottom", null, -10f, -40f);
-        Sprite("Buttom Prop 1", null, -20f, -40f);
-        Sprite("Buttom Prop 2", null, 20f, -40f);
+        // ScreenFit lays the launcher's parts out from this anchor for the screen's shape
+        GameObject bottom = Obj("Bottom Anchor", null, 0, -48f);
+        Obj("Jun", bottom);
+        Sprite("Sprite Ball Bottom", bottom);
+        Sprite("Buttom Prop 1", bottom);
+        Sprite("Buttom Prop 2", bottom);
+        bottom.AddComponent<ScreenFit>();
         GameObject bubble = Obj("Bubble Particle");
         bubble.AddComponent<ParticleEmitter>();
         Obj("Fix 1 Position", null, -15f, -30f);
@@ -183,6 +184,14 @@ public static partial class SceneTable
         manager.particle = particle;
         PayHandler pay = Pay(managerObj, root);
         pay.UI = ui;
+
+        // the interface's buttons find their target, Game UI Control, when they start
+        foreach (UIButtonMessage button in root.GetComponentsInChildren<UIButtonMessage>(true))
+            if (button.target == uiObj)
+            {
+                button.target = null;
+                button.gameObject.AddComponent<GetFunctionTarget>();
+            }
     }
 
     static RankStar Rank(string name, GameObject parent)
@@ -230,8 +239,8 @@ public static partial class SceneTable
         Prefab("Prefab/Coin", typeof(CoinBall));
         Ball("Prefab/Color Ball", BallColor.X, typeof(ColorXBall));
         Prefab("Prefab/Vortex", typeof(TrapBall));
-        Prefab("Prefab/Wind-Fire Ring", typeof(WindBall));
-        Prefab("Prefab/Fly Bomb", typeof(BombBall));
+        Prefab("Prefab/Wind-Fire Ring", typeof(WindBall), typeof(WindFireRotate)).GetComponent<WindFireRotate>().speed = 720;
+        Prefab("Prefab/Fly Bomb", typeof(BombBall), typeof(BombFlyEffect));
         Prefab("Prefab/skull", typeof(SkullBall));
         Prefab("Prefab/fish", typeof(FishBall));
         Prefab("Prefab/Beam", typeof(BeamBall));
@@ -263,6 +272,13 @@ public static partial class SceneTable
         Sprite("Sprite Comb Text", comb);
         Sprite("Sprite Comb Num", comb).AddComponent<tk2dTextMesh>();
         Prefab("Prefab/Sprite Rebirth");
+        Tk2dAnimatorAutoPlay autoPlay = Prefab("Particle/Beam Ball Bomb Fx", typeof(tk2dSpriteAnimator), typeof(Tk2dAnimatorAutoPlay)).GetComponent<Tk2dAnimatorAutoPlay>();
+        autoPlay.anim = autoPlay.GetComponent<tk2dSpriteAnimator>();
+        Prefab("Particle/Full Screen Ribbn", typeof(GameObjectAutoDestory)).GetComponent<GameObjectAutoDestory>().time = 3;
+        GameObject stars = Prefab("Particle/Pt_Show_Star", typeof(SZUIRenderQueue), typeof(GameObjectAutoDestory));
+        stars.GetComponent<SZUIRenderQueue>().renderQueue = 3100;
+        stars.GetComponent<GameObjectAutoDestory>().time = 2;
+        Prefab("Particle/Pt_levelup_Star", typeof(ParticleSystem), typeof(ParticleSystemAutoDestory));
         GameObject boss = Prefab("Prefab/Boss", typeof(Animator), typeof(Boss));
         Boss b = boss.GetComponent<Boss>();
         b.animator = boss.GetComponent<Animator>();

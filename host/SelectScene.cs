@@ -77,7 +77,11 @@ public static partial class SceneTable
         m.MinusTxt.gameObject.SetActive(false);
         m.FlyHeart = Add<UISprite>("FlyHeart", hud).gameObject;
         Obj("HeartPath", hud, 100, 200);
-        Obj("StartGame", hud, 0, -300);
+        GameObject startGame = Obj("StartGame", hud, 0, -300);
+        Circle ripple = startGame.AddComponent<Circle>();
+        ripple.c1 = Add<UISprite>("c1", startGame).gameObject;
+        ripple.c2 = Add<UISprite>("c2", startGame).gameObject;
+        ripple.c3 = Add<UISprite>("c3", startGame).gameObject;
         m.GiftIcon = Button("GiftIcon", hud, managerObj, "BuyGift");
         m.GiftIcon.AddComponent<Animator>();
         foreach (string[] b in new[] { new[] { "Button Shop", "ShowShopPage" }, new[] { "Button Pet", "ShowPetPage" }, new[] { "Button Setting", "ShowSetting" },
