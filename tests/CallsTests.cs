@@ -118,13 +118,54 @@ public class CallsTests
         Assert.False(File.Exists(Path.Combine(dir, "1.txt")));
     }
 
+    /// <summary>A chapter panel of three level buttons, as the editor lays one out.</summary>
+    static SelectLevelPanel Chapter()
+    {
+        GameObject panel = new GameObject("Chapter");
+        SelectLevelPanel chapter = panel.AddComponent<SelectLevelPanel>();
+        chapter.content = new GameObject("Content");
+        chapter.levelButtons = new LevelButton[3];
+        for (int i = 1; i <= 3; i++)
+        {
+            GameObject b = new GameObject("Button " + i);
+            b.transform.parent = panel.transform;
+            b.AddComponent<BoxCollider>();
+            b.AddComponent<UIButton>().tweenTarget = b;
+            UISprite background = b.AddComponent<UISprite>();
+            new GameObject("Point").transform.parent = b.transform;
+            LevelButton lb = b.AddComponent<LevelButton>();
+            lb.background = background;
+            chapter.levelButtons[i - 1] = lb;
+        }
+        return chapter;
+    }
+
+    [Fact]
+    public void J23_AChapterButtonStartsItsStageThroughTheAdditiveLoader()
+    {
+        Player p = Host.Start("Select", () => { PlayerPrefs.SetInt("UserGuide", 1); BallsBll.UpdateScore(1, 2, 100, 0, true); BallsBll.UpdateStage(1); });
+        SelectLevelPanel chapter = Chapter();
+        chapter.startLevelIndex = 1;
+        chapter.SetChapter();
+        Assert.Equal("2", chapter.levelButtons[0].background.spriteName);
+        Assert.False(chapter.levelButtons[2].collider.enabled);
+        p.Tap("Button 2");
+        p.Run(3);
+        Assert.Equal("Load", Engine.CurrentScene);
+        Assert.Equal("Game", PlayerPrefs.GetString("LoadingScene"));
+        Assert.NotNull(GameObject.Find("Game Manager"));
+        BallsBll.GetUserInfo();
+        Assert.Equal(1, UserInfo.CurrStage);
+    }
+
     [Fact]
     public void J61_TheToolsSwapFontsAndWhitenDisabledButtonsAndTheChapterPanelFindsItsButtons()
     {
         Store.Fresh();
         Engine.Reset();
         Engine.Log = s => { };
-        GameObject panel = new GameObject("Chapter");
+        SelectLevelPanel chapter = Chapter();
+        GameObject panel = chapter.gameObject;
         testTool tool = panel.AddComponent<testTool>();
         tool.source = new Font();
         tool.target = new Font();
@@ -132,19 +173,7 @@ public class CallsTests
         hidden.transform.parent = panel.transform;
         hidden.trueTypeFont = tool.source;
         hidden.gameObject.SetActive(false);
-        SelectLevelPanel chapter = panel.AddComponent<SelectLevelPanel>();
-        for (int i = 1; i <= 3; i++)
-        {
-            GameObject b = new GameObject("Button " + i);
-            b.transform.parent = panel.transform;
-            b.AddComponent<BoxCollider>();
-            UIButton button = b.AddComponent<UIButton>();
-            button.tweenTarget = b;
-            b.AddComponent<UISprite>();
-            new GameObject("Point").transform.parent = b.transform;
-            LevelButton lb = b.AddComponent<LevelButton>();
-            lb.background = b.GetComponent<UISprite>();
-        }
+        chapter.levelButtons = null;
         Engine.Call(tool, "SetLabelTrueTypeFont", null, false);
         Engine.Call(tool, "ModifyLevelButtonColor", null, false);
         Assert.Same(tool.target, hidden.trueTypeFont);

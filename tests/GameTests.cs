@@ -5,12 +5,9 @@ using Xunit;
 
 public class GameTests
 {
-    const string Rows = "r0 2 2 2 2 2 2 2 2 2\nr1 2 2 2 2 2 2 2 2 0\nr2 3 3 1 1 255 3 3 3 3";
+    const string Rows = Stage.Rows;
 
-    static string Order(string order, string extra = "")
-    {
-        return Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"" + order + "\"" + extra);
-    }
+    static string Order(string order, string more = "") { return Stage.Order(order, more); }
 
     [Fact]
     public void J24_TheCurrentStagesLevelFileBuildsTheBoard()

@@ -6,6 +6,15 @@ public static class Stage
 {
     public const string Meta = "{\"score1\":100,\"score2\":200,\"score3\":300,\"total\":20,\"boss\":0,\"bosslv\":0,\"time\":60,\"order\":\"\"}";
 
+    /// <summary>A board of three rows: two of green, and a row with two reds beside the key ball.</summary>
+    public const string Rows = "r0 2 2 2 2 2 2 2 2 2\nr1 2 2 2 2 2 2 2 2 0\nr2 3 3 1 1 255 3 3 3 3";
+
+    /// <summary>The level's JSON line with the launcher's order and more members.</summary>
+    public static string Order(string order, string more = "")
+    {
+        return Meta.Replace("\"order\":\"\"", "\"order\":\"" + order + "\"" + more);
+    }
+
     public static Player Play(string grid, string meta = Meta)
     {
         string file = Path.Combine(Path.GetTempPath(), "bubble-level-" + Path.GetRandomFileName() + ".txt");

@@ -6,19 +6,16 @@ using Xunit;
 /// <summary>The boss, the star bar, the tools, the next stage, the tutorial and the score's bookkeeping.</summary>
 public class StageFlowTests
 {
-    const string Rows = "r0 2 2 2 2 2 2 2 2 2\nr1 2 2 2 2 2 2 2 2 0\nr2 3 3 1 1 255 3 3 3 3";
+    const string Rows = Stage.Rows;
 
-    static string Meta(string order, string more = "")
-    {
-        return Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"" + order + "\"") .Replace("\"boss\":0,\"bosslv\":0", more == "" ? "\"boss\":0,\"bosslv\":0" : more);
-    }
+    static string Meta(string order, string more = "") { return Stage.Order(order, more); }
 
     static int Balls { get { return Stage.Group.ballGroupTran.GetComponentsInChildren<FixedBall>().Length; } }
 
     [Fact]
     public void J33_TheBossFillsItsPlaceWithNewBalls()
     {
-        Player p = Stage.Play("r0 2 2 0 0 0 0 0 2 2\nr1 2 2 0 0 0 0 2 2 0\nr2 2 2 2 0 0 0 2 2 2\nr3 3 3 3 3 255 3 3 3 3", Meta("1&2", "\"boss\":1,\"bosslv\":1"));
+        Player p = Stage.Play("r0 2 2 0 0 0 0 0 2 2\nr1 2 2 0 0 0 0 2 2 0\nr2 2 2 2 0 0 0 2 2 2\nr3 3 3 3 3 255 3 3 3 3", Meta("1&2").Replace("\"boss\":0,\"bosslv\":0", "\"boss\":1,\"bosslv\":1"));
         Assert.NotNull(Object.FindObjectOfType(typeof(Boss)));
         int before = Balls;
         p.Wait(10);
