@@ -15,9 +15,12 @@ public static class Stage
         return Meta.Replace("\"order\":\"\"", "\"order\":\"" + order + "\"" + more);
     }
 
+    static string level;
+
     public static Player Play(string grid, string meta = Meta)
     {
-        string file = Path.Combine(Path.GetTempPath(), "bubble-level-" + Path.GetRandomFileName() + ".txt");
+        if (level != null) File.Delete(level);
+        string file = level = Path.Combine(Path.GetTempPath(), "bubble-level-" + Path.GetRandomFileName() + ".txt");
         File.WriteAllText(file, grid + "\n" + meta);
         Store.Fresh();
         Host.Logs.Clear();

@@ -8,9 +8,12 @@ using Xunit;
 /// <summary>A fresh store from the new-player save, with the game's cached managers dropped.</summary>
 public static class Store
 {
+    static string last;
+
     public static string Fresh()
     {
-        string path = Path.Combine(Path.GetTempPath(), "bubble-test-" + Path.GetRandomFileName() + ".txt");
+        if (last != null) File.Delete(last);
+        string path = last = Path.Combine(Path.GetTempPath(), "bubble-test-" + Path.GetRandomFileName() + ".txt");
         PlayerPrefs.Open(path);
         ToolsManager.Instance = null;
         UserScoresManager.Instance = null;
