@@ -5,10 +5,6 @@ using Xunit;
 
 public class GameTests
 {
-    const string Rows = Stage.Rows;
-
-    static string Order(string order, string more = "") { return Stage.Order(order, more); }
-
     [Fact]
     public void J24_TheCurrentStagesLevelFileBuildsTheBoard()
     {
@@ -40,7 +36,7 @@ public class GameTests
     [Fact]
     public void J26_AShotFliesToThePointAndReboundsFromTheWall()
     {
-        Player p = Stage.Play(Rows, Order("2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, new Vector3(-22f, -15f), 0.2f);
         Assert.True(GameObject.Find("Reflect").GetComponent<AudioSource>().isPlaying);
         p.Wait(1.5f);
@@ -52,7 +48,7 @@ public class GameTests
     [Fact]
     public void J27_ThreeOfOneColourPopAndScore()
     {
-        Player p = Stage.Play(Rows, Order("1&1"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&1"));
         Stage.ShootBelow(p, 3, 2);
         Assert.Equal(".", Stage.At(2, 2));
         Assert.Equal(".", Stage.At(2, 3));
@@ -63,7 +59,7 @@ public class GameTests
     [Fact]
     public void J28_BallsLeftHangingFall()
     {
-        Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 0 0 0 1 1 0 0 0 0\nr2 0 0 0 0 3 0 0 0 0", Order("1&1"));
+        Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 0 0 0 1 1 0 0 0 0\nr2 0 0 0 0 3 0 0 0 0", Stage.Order("1&1"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(3, 2)), 2.5f);
         Assert.Equal(".", Stage.At(1, 3));
         Assert.Equal(".", Stage.At(2, 4));
@@ -76,7 +72,7 @@ public class GameTests
     [Fact]
     public void J29_TheFieldSinksPastTheDangerLineToTheDeathLine()
     {
-        Player p = Stage.Play(Rows, Order("2&2", Sinking));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2", Sinking));
         float top = Stage.Group.ballGroupTran.position.y;
         p.Wait(20);
         Assert.True(Stage.Group.ballGroupTran.position.y < top - 10);
@@ -89,7 +85,7 @@ public class GameTests
     [Fact]
     public void J30_TheNextBallWaitsAndSwapsWithTheLaunchBall()
     {
-        Player p = Stage.Play(Rows, Order("1&3&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&3&2"));
         LaunchBallManager launch = LaunchBallManager.instance;
         Assert.Equal("RED", Board.Name(launch.launchBall));
         Assert.Equal("BLUE", Board.Name(launch.nextBall));
@@ -105,7 +101,7 @@ public class GameTests
     [Fact]
     public void J35_PauseByEscapeAndResumeByThePlayButton()
     {
-        Player p = Stage.Play(Rows, Order("2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         p.Command("key Escape");
         Assert.Equal(GameState.PAUSE, Stage.Manager.gameState);
         Assert.Equal(0f, Time.timeScale);
@@ -121,7 +117,7 @@ public class GameTests
     [Fact]
     public void J39_AFailedStageIsRevivedWithAnOwnedReviveTool()
     {
-        Player p = Stage.Play(Rows, Order("2&2", Sinking));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2", Sinking));
         BallsBll.PurchaseEffect(2);
         p.Wait(30);
         Assert.Equal("是否使用复活药水", Host.Find<UILabel>("Content").text);
@@ -135,7 +131,7 @@ public class GameTests
     [Fact]
     public void J40_WithoutAReviveToolTheOfferIsDeclinedAndTheStageIsLost()
     {
-        Player p = Stage.Play(Rows, Order("2&2", Sinking));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2", Sinking));
         MMPay.GetInstance().SetCallBackName("Game Manager");
         p.Wait(30);
         Assert.Equal("增强复活", Host.Find<UILabel>("Title").text);
@@ -149,7 +145,7 @@ public class GameTests
     [Fact]
     public void J41_HittingTheKeyBallWinsTheStageAndSavesTheRecord()
     {
-        Player p = Stage.Play(Rows, Order("2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 2)), 10);
         Assert.Equal(GameState.SUCCESS, Stage.Manager.gameState);
         Assert.NotNull(GameObject.Find("Panel(Success)"));
@@ -165,7 +161,7 @@ public class GameTests
     [Fact]
     public void J43_RestartCostsOneEnergyAndReloadsTheStage()
     {
-        Player p = Stage.Play(Rows, Order("2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         p.Command("key Escape");
         p.Tap("Button Restart");
         p.Wait(0.5f);

@@ -6,16 +6,13 @@ using Xunit;
 /// <summary>The boss, the star bar, the tools, the next stage, the tutorial and the score's bookkeeping.</summary>
 public class StageFlowTests
 {
-    const string Rows = Stage.Rows;
-
-    static string Meta(string order, string more = "") { return Stage.Order(order, more); }
 
     static int Balls { get { return Stage.Group.ballGroupTran.GetComponentsInChildren<FixedBall>().Length; } }
 
     [Fact]
     public void J33_TheBossFillsItsPlaceWithNewBalls()
     {
-        Player p = Stage.Play("r0 2 2 0 0 0 0 0 2 2\nr1 2 2 0 0 0 0 2 2 0\nr2 2 2 2 0 0 0 2 2 2\nr3 3 3 3 3 255 3 3 3 3", Meta("1&2").Replace("\"boss\":0,\"bosslv\":0", "\"boss\":1,\"bosslv\":1"));
+        Player p = Stage.Play("r0 2 2 0 0 0 0 0 2 2\nr1 2 2 0 0 0 0 2 2 0\nr2 2 2 2 0 0 0 2 2 2\nr3 3 3 3 3 255 3 3 3 3", Stage.Order("1&2").Replace("\"boss\":0,\"bosslv\":0", "\"boss\":1,\"bosslv\":1"));
         Assert.NotNull(Object.FindObjectOfType(typeof(Boss)));
         int before = Balls;
         p.Wait(10);
@@ -26,7 +23,7 @@ public class StageFlowTests
     [Fact]
     public void J34_TheStarBarFillsAndLightsTheStarsReached()
     {
-        Player p = Stage.Play(Rows, Meta("1&1").Replace("\"score1\":100,\"score2\":200,\"score3\":300", "\"score1\":5,\"score2\":50,\"score3\":100"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&1").Replace("\"score1\":100,\"score2\":200,\"score3\":300", "\"score1\":5,\"score2\":50,\"score3\":100"));
         Stage.ShootBelow(p, 3, 2);
         StarBar bar = Object.FindObjectOfType(typeof(StarBar)) as StarBar;
         Assert.Equal(0.09f, bar.GetComponent<tk2dUIProgressBar>().Value, 3);
@@ -37,7 +34,7 @@ public class StageFlowTests
     [Fact]
     public void J36_TheArrowToolLoadsAnArrowThenCoolsDown()
     {
-        Player p = Stage.Play(Rows, Meta("1&2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&2&2"));
         BallsBll.AddBombNum(3);
         ScoreManager.instance.UpdateFlyBomb();
         p.Tap("Sprite Prop 1");
@@ -56,7 +53,7 @@ public class StageFlowTests
     [Fact]
     public void J37_TheCounterWaveToolIsUsedOnlyWhileOneIsOwned()
     {
-        Player p = Stage.Play(Rows, Meta("1&2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&2&2"));
         p.Tap("Sprite Prop 2");
         Assert.Equal("RED", Board.Name(LaunchBallManager.instance.launchBall));
         BallsBll.AddWaveNum(1);
@@ -70,7 +67,7 @@ public class StageFlowTests
     [Fact]
     public void J38_BuyingAToolInGameGoesToTheBillingWhichDeclines()
     {
-        Player p = Stage.Play(Rows, Meta("1&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&2"));
         p.Tap("Sprite Buy Button");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("弓箭泡泡", Host.Find<UILabel>("Title").text);
@@ -84,7 +81,7 @@ public class StageFlowTests
     [Fact]
     public void J42_TheNextStageIsPlayedFromTheSuccessPanel()
     {
-        Player p = Stage.Play(Rows, Meta("2&2"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 2)), 10);
         p.Tap("Button Play");
         p.Wait(0.5f);
@@ -120,7 +117,7 @@ public class StageFlowTests
     [Fact]
     public void J47_TheStageKeepsItsScoreAndShootDownShare()
     {
-        Player p = Stage.Play(Rows, Meta("1&1"));
+        Player p = Stage.Play(Stage.Rows, Stage.Order("1&1"));
         Stage.ShootBelow(p, 3, 2);
         ScoreManager score = ScoreManager.instance;
         Assert.Equal(9, Code.EasyDecode(score.CurrentScore));

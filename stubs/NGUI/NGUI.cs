@@ -79,14 +79,13 @@ public abstract class UITweener : MonoBehaviour
         if (t >= 1) enabled = false;
     }
     protected abstract void Apply(float t);
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+    protected static T Get<T>(GameObject go) where T : UITweener { return go.GetComponent<T>() ?? go.AddComponent<T>(); }
+    protected void Play(float duration)
     {
-        T tw = go.GetComponent<T>() ?? go.AddComponent<T>();
-        tw.duration = duration;
-        tw.elapsed = 0;
-        tw.enabled = true;
-        if (duration <= 0) tw.Apply(1);
-        return tw;
+        this.duration = duration;
+        elapsed = 0;
+        enabled = true;
+        if (duration <= 0) Apply(1);
     }
 }
 
@@ -97,9 +96,10 @@ public class TweenAlpha : UITweener
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
     {
         UIRect r = go.GetComponent<UIRect>();
-        TweenAlpha tw = go.GetComponent<TweenAlpha>() ?? go.AddComponent<TweenAlpha>();
+        TweenAlpha tw = Get<TweenAlpha>(go);
         tw.from = r != null ? r.alpha : 1; tw.to = alpha;
-        return Begin<TweenAlpha>(go, duration);
+        tw.Play(duration);
+        return tw;
     }
 }
 
@@ -114,9 +114,10 @@ public class TweenColor : UITweener
     public static TweenColor Begin(GameObject go, float duration, Color color)
     {
         UIWidget w = go.GetComponent<UIWidget>();
-        TweenColor tw = go.GetComponent<TweenColor>() ?? go.AddComponent<TweenColor>();
+        TweenColor tw = Get<TweenColor>(go);
         tw.from = w != null ? w.color : Color.white; tw.to = color;
-        return Begin<TweenColor>(go, duration);
+        tw.Play(duration);
+        return tw;
     }
 }
 
@@ -126,9 +127,10 @@ public class TweenPosition : UITweener
     protected override void Apply(float t) { transform.localPosition = Vector3.Lerp(from, to, t); }
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
-        TweenPosition tw = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
+        TweenPosition tw = Get<TweenPosition>(go);
         tw.from = go.transform.localPosition; tw.to = pos;
-        return Begin<TweenPosition>(go, duration);
+        tw.Play(duration);
+        return tw;
     }
 }
 
@@ -138,8 +140,9 @@ public class TweenScale : UITweener
     protected override void Apply(float t) { transform.localScale = Vector3.Lerp(from, to, t); }
     public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
-        TweenScale tw = go.GetComponent<TweenScale>() ?? go.AddComponent<TweenScale>();
+        TweenScale tw = Get<TweenScale>(go);
         tw.from = go.transform.localScale; tw.to = scale;
-        return Begin<TweenScale>(go, duration);
+        tw.Play(duration);
+        return tw;
     }
 }

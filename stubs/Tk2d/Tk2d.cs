@@ -37,7 +37,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public bool playAutomatically = true;
     float playing = -1;
     public tk2dSpriteAnimationClip DefaultClip { get { return clip; } }
-    public bool IsPlaying { get { return playing >= 0; } }
 
     void Start() { if (playAutomatically && playing < 0) Play(); }
     public void Play() { playing = 0; }

@@ -135,7 +135,6 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
         public Hashtable headers { get; } = new Hashtable { { "Content-Type", "application/x-www-form-urlencoded" }, { "User-Agent", "UnityPlayer/4.6" } };
-        public void AddField(string fieldName, string value) { fields[fieldName] = value; }
     }
 
     public sealed class WWW : YieldInstruction
