@@ -68,9 +68,11 @@ public class Player
     public string Tap(string name)
     {
         int hash = name.LastIndexOf('#'), nth = 1;
-        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
+        bool numbered = hash > 0 && int.TryParse(name.Substring(hash + 1), out nth);
+        if (numbered) name = name.Substring(0, hash);
         else nth = 1;
-        GameObject go = Controls().Where(c => c.name == name).Skip(nth - 1).FirstOrDefault() ?? GameObject.Find(name);
+        GameObject go = Controls().Where(c => c.name == name).Skip(nth - 1).FirstOrDefault() ?? (numbered ? null : GameObject.Find(name));
+        if (numbered && go == null) return "nothing to tap named " + name + "#" + nth + "\n";
         if (go == null || !IsControl(go))
         {
             GUI.Pressed = name;

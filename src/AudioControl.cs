@@ -240,14 +240,14 @@ public class AudioControl : MonoBehaviour {
 			if((int)PlayerPrefs.GetInt("IsMusicOn") == 0){
 				BGMusic.volume = 0;
 			}else{
-				BGMusic.volume = PlayerPrefs.GetFloat("soundvalue");
+				BGMusic.volume = PlayerPrefs.GetFloat("soundvalue", 1);
 			}
 		}
 		if(PlayerPrefs.HasKey("IsSoundOn")){
 			if((int)PlayerPrefs.GetInt("IsSoundOn") == 0){
 				AudioListener.volume = 0;
 			}else{
-				AudioListener.volume = PlayerPrefs.GetFloat("soundvalue");
+				AudioListener.volume = PlayerPrefs.GetFloat("soundvalue", 1);
 			}
 		}
 	}

@@ -372,6 +372,11 @@ public class GameManager : MonoBehaviour
 						count++;
 					}
 
+					if (fixballs.GetComponent<FishBall> () != null) {
+						fixballs.GetComponent<FishBall> ().shootDestory (group.ballGroup);
+						count++;
+					}
+
 					//处理魔幻球
 					if (fixballs.GetComponent<TreasureBall> () != null) {
 						TreasureBall treasureBalls = fixballs.GetComponent<TreasureBall> ();

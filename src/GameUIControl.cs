@@ -422,6 +422,7 @@ public class GameUIControl : MonoBehaviour
         {
             bc.enabled = true;
         }
+        isGameButtonActive = false;
     }
 
     /// <summary>

@@ -57,6 +57,7 @@ public class PopWindow : MonoBehaviour {
 	public void Confirm()
 	{
 		HideWindow();
+		Constants.CurrPage = Constants.PrePage;
 		if(SuccessCallBack != null)
 		{
 			SuccessCallBack();

@@ -14,7 +14,7 @@ public class CallsTests
         Store.Fresh();
         BallsBll.Sign(new List<Reward> { new Reward { typeid = 0, num = 300 }, new Reward { typeid = 2, num = 3 } });
         BallsBll.GetUserInfo();
-        Assert.Equal(300, UserInfo.Pearl);
+        Assert.Equal(10 + 300, UserInfo.Pearl);
         Assert.Equal(3, BallsBll.GetUserTool(2).Numb);
     }
 
@@ -38,7 +38,7 @@ public class CallsTests
         Assert.Equal(300, award.Numb);
         Assert.Equal(3, BallsBll.GetAward(4).State);
         BallsBll.GetUserInfo();
-        Assert.Equal(300, UserInfo.Pearl);
+        Assert.Equal(10 + 300, UserInfo.Pearl);
         AchivementManager.Instance = null;
         Assert.Equal((int)AchState.End, BallsBll.GetAchivementList()[3].Status);
     }

@@ -112,6 +112,8 @@ public class GameTests
         Assert.Equal(GameState.START, Stage.Manager.gameState);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Stage.Manager.isGameFinish);
+        p.Command("key Escape");
+        Assert.All(new[] { "Button Pause", "Sprite Prop 1", "Sprite Buy Button" }, n => Assert.False(GameObject.Find(n).GetComponent<Collider>().enabled));
     }
 
     [Fact]

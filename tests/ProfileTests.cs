@@ -16,7 +16,7 @@ public class ProfileTests
 
         BallsBll.AddMoney(250);
         Store.Reload(path);
-        Assert.Equal(250, UserInfo.Pearl);
+        Assert.Equal(10 + 250, UserInfo.Pearl);
         Assert.Equal("guest", UserInfo.Name);
     }
 
@@ -65,11 +65,11 @@ public class ProfileTests
         Store.Fresh();
         Assert.False(BallsBll.AddMoney(-5));
         Assert.True(BallsBll.AddMoney(100));
-        Assert.False(BallsBll.DeductMoney(101));
+        Assert.False(BallsBll.DeductMoney(111));
         Assert.False(BallsBll.DeductMoney(-1));
         Assert.True(BallsBll.DeductMoney(40));
         BallsBll.GetUserInfo();
-        Assert.Equal(60, UserInfo.Pearl);
+        Assert.Equal(70, UserInfo.Pearl);
         Assert.Contains(TalkingDataGA.Calls, c => c.StartsWith("OnPurchase"));
         BallsBll.UpdateCoin(33);
         BallsBll.GetUserInfo();

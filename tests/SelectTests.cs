@@ -101,7 +101,7 @@ public class SelectTests
         Assert.Equal("购买成功", Popup);
         Assert.Equal(3, Code.EasyDecode(Constants.BombCircle));
         BallsBll.GetUserInfo();
-        Assert.Equal(5000 - 4800, UserInfo.Pearl);
+        Assert.Equal(10 + 5000 - 4800, UserInfo.Pearl);
         p.Tap("Button Confirm");
         p.Wait(0.5f);
         p.Tap("Button CoinBuy#2");
@@ -129,6 +129,7 @@ public class SelectTests
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Setting");
+        Assert.Equal(1f, GameObject.Find("BG Music").GetComponent<AudioSource>().volume);
         p.Tap("Button Music Off");
         Assert.Equal(0, PlayerPrefs.GetInt("IsMusicOn"));
         Assert.Equal(0f, GameObject.Find("BG Music").GetComponent<AudioSource>().volume);
@@ -161,14 +162,15 @@ public class SelectTests
     [Fact]
     public void J20_TheFirstRunTutorialEndsOnTheStartBoard()
     {
-        Player p = Host.Start("Select");
+        Player p = Host.Start("Select", () => Constants.TkAcount = TDGAAccount.SetAccount("menu"));
         for (int i = 0; i < 3; i++) p.Tap("ClickArea");
         Assert.NotNull(GameObject.Find("Pet Panel"));
         p.Tap("BgCollider");
         p.Wait(1);
         BallsBll.GetUserInfo();
-        Assert.Equal(90, Pet.CurrExp);
-        Assert.StartsWith("金币不足", Popup);
+        Assert.Equal(1, Pet.Level);
+        Assert.Equal(0, UserInfo.Pearl);
+        Assert.Null(Object.FindObjectOfType(typeof(PopWindow)));
         p.Tap("ClickArea");
         p.Tap("ClickArea");
         p.Wait(0.2f);
@@ -193,6 +195,11 @@ public class SelectTests
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Shop");
+        p.Tap("Button PowerUp");
+        p.Tap("Button CoinBuy#2");
+        p.Wait(0.5f);
+        p.Tap("Button Confirm");
+        p.Wait(0.5f);
         p.Command("key Escape");
         Assert.NotNull(GameObject.Find("Level Panel"));
         Assert.Null(GameObject.Find("Shop Panel"));

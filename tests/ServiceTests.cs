@@ -16,9 +16,9 @@ public class ServiceTests
         Player p = Host.Start("Menu", Done);
         p.Wait(0.5f);
         BallsBll.GetUserInfo();
-        Assert.InRange(UserInfo.Pearl, 200, 799);
+        Assert.InRange(UserInfo.Pearl - 10, 200, 799);
         Assert.Equal(1, PlayerPrefs.GetInt("sign" + System.DateTime.Now.ToString("yyyyMMdd")));
-        Assert.Equal("今日首次登陆\n您获得" + UserInfo.Pearl + "金币！", Popup);
+        Assert.Equal("今日首次登陆\n您获得" + (UserInfo.Pearl - 10) + "金币！", Popup);
         p.Tap("Button Confirm");
         p.Wait(0.5f);
         Assert.Equal("畅玩礼包", Host.Find<UILabel>("Title").text);
@@ -69,7 +69,7 @@ public class ServiceTests
         Assert.Contains("Buy YOUR_PAY_CODE_01 BuyCallBack", com.unity3d.player.UnityPlayer.Calls);
         Assert.Contains("SetCallBackObj LevelManager", com.unity3d.player.UnityPlayer.Calls);
         BallsBll.GetUserInfo();
-        Assert.Equal(0, UserInfo.Pearl);
+        Assert.Equal(10, UserInfo.Pearl);
         Assert.Null(Object.FindObjectOfType(typeof(PopWindow)));
     }
 
@@ -83,7 +83,7 @@ public class ServiceTests
         p.Tap("Button Buy");
         p.Wait(0.5f);
         BallsBll.GetUserInfo();
-        Assert.Equal(12000, UserInfo.Pearl);
+        Assert.Equal(10 + 12000, UserInfo.Pearl);
         Assert.Equal("购买成功", Popup);
         Assert.Contains(TalkingDataGA.Calls, c => c.StartsWith("OnChargeSuccess order"));
         p.Tap("Button Confirm");

@@ -113,6 +113,9 @@ public class SpecialBallTests
         Shoot(Top + "r2 3 3 3 3 303 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal(0, Count("AnimalBall"));
         Assert.InRange(int.Parse(Host.Find<tk2dTextMesh>("Text Score").text), 100, 999);
+        Shoot(Top + "r2 3 3 3 3 44 3 3 3 3", "1", new Vector3(0, -5));
+        Assert.Equal(0, Count("FishBall"));
+        Assert.InRange(int.Parse(Host.Find<tk2dTextMesh>("Text Score").text), 500, 999);
     }
 
     [Fact]
