@@ -71,8 +71,9 @@ public class Player
         bool numbered = hash > 0 && int.TryParse(name.Substring(hash + 1), out nth);
         if (numbered) name = name.Substring(0, hash);
         else nth = 1;
-        GameObject go = Controls().Where(c => c.name == name).Skip(nth - 1).FirstOrDefault() ?? (numbered ? null : GameObject.Find(name));
-        if (numbered && go == null) return "nothing to tap named " + name + "#" + nth + "\n";
+        GameObject go = Controls().Where(c => c.name == name).Skip(nth - 1).FirstOrDefault();
+        if (go == null && numbered) return "nothing to tap named " + name + "#" + nth + "\n";
+        go = go ?? GameObject.Find(name);
         if (go == null || !IsControl(go))
         {
             GUI.Pressed = name;

@@ -373,7 +373,8 @@ public class GameManager : MonoBehaviour
 					}
 
 					if (fixballs.GetComponent<FishBall> () != null) {
-						fixballs.GetComponent<FishBall> ().shootDestory (group.ballGroup);
+						FishBall fishBall = fixballs.GetComponent<FishBall> ();
+						fishBall.shootDestory (group.ballGroup);
 						count++;
 					}
 
