@@ -67,7 +67,7 @@ public class BallManager
             if (x < 0 || y < 0) return;
             if (mBubbles.Find(p => p.x == x && p.y == y) != null)
             {
-                BallGameObject bubble = mBubbles.Find(p => p.x == x && p.y == y && p.self != null);
+                BallGameObject bubble = mBubbles.Find(p => p.x == x && p.y == y);
                 if (value == null && bubble != null)
                 {
                     mBubbles.Remove(bubble);
@@ -541,7 +541,7 @@ public class BallManager
     /// <returns></returns>
     public List<FixedBall> GetLinesBalls(int begin,int num)
     {
-        var list = mBubbles.FindAll(p => p.y > begin - num && p.self!=null);
+        var list = mBubbles.FindAll(p => p.y > begin - num && p.y <= begin && p.self!=null);
         List<FixedBall> balls = new List<FixedBall>();
         foreach (var item in list)
         {

@@ -44,7 +44,6 @@ public class BombBall : MoveBall
         audios.flyBombBomb.Play();
         if (list != null && list.Count > 0)
         {
-            ScoreManager.instance.AddScore(list.Count, GameLogic.instance.MaxHits, 1);
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i] == null)

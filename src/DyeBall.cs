@@ -17,7 +17,7 @@ public class DyeBall : ToolBall {
 
     public override void shootDestory()
     {
-		Destroy(this);
+		Destroy(gameObject);
     }
 
     public void DoDye(FixedBall moveBall, Vector3 moveDirectionVector)

@@ -68,18 +68,21 @@ public class GameLogic : MonoBehaviour
         this.manager = GameObject.Find("Game Manager").GetComponent<GameManager>();
     }
 
-    public static List<FixedBall> matchBalls(CommonBall ball, int height)
+    public static List<FixedBall> matchBalls(CommonBall ball, int height, List<FixedBall> visited = null)
     {
         List<FixedBall> matched = new List<FixedBall>();
+        if (visited == null)
+            visited = new List<FixedBall>();
+        visited.Add(ball);
         foreach (CommonBall neighbor in ball.fetchNeigbors(height))
         {
-            if (neighbor == null)
+            if (neighbor == null || visited.Contains(neighbor))
                 continue;
             if (neighbor.type == ball.type)
             {
                 matched.Add(neighbor);
             }
-            matched.AddRange(matchBalls(neighbor, height));
+            matched.AddRange(matchBalls(neighbor, height, visited));
         }
         matched.Add(ball);
         return matched;
@@ -129,7 +132,7 @@ public class GameLogic : MonoBehaviour
                     }
                     else
                     {
-                        if (!nextShakeList[lastIndex + x * (i - 1) + y] && !nextShakeList[lastIndex + x * (i - 1) + y - 1])
+                        if (!nextShakeList[lastIndex + (x * (i - 1) + y) % ((i - 1) * 6)] && !nextShakeList[lastIndex + x * (i - 1) + y - 1])
                             continue;
                     }
                 }
@@ -460,7 +463,7 @@ public class GameLogic : MonoBehaviour
         //begin getting
         for (int i = group.Length; i > 0; i--)
         {
-            float target = getNumb + 0f / totalNumb;
+            float target = (getNumb + 0f) / i;
             if (UnityEngine.Random.value < target)
             {
                 getNumb--;
@@ -993,12 +996,12 @@ public class GameLogic : MonoBehaviour
                 }
                 GameObject.Destroy(Instantiate(particle.Pt_Bomb, ball.gameObject.transform.position + new Vector3(0f, 0f, -0.1f), Quaternion.identity), 0.77f);
                 GameWidget.ShowScore(ball, index, 1);
-                ScoreManager.instance.AddScore(balls.Count, GameLogic.instance.MaxHits);
                 index++;
                 GameObject.Destroy(ball.gameObject);
             }
 
         }
+        ScoreManager.instance.AddScore(balls.Count, GameLogic.instance.MaxHits);
     }
 
     public static float RockBomb(List<List<FixedBall>> balls, float delay = 0)

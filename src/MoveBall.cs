@@ -151,7 +151,7 @@ public class MoveBall : MonoBehaviour, IBall
             if (param.rebound)
             {
                 _moveDirection.x = -_moveDirection.x;
-                position.x = Mathf.Sign(position.x) * (Constants.BORDERX + Constants.BORDERX - Mathf.Abs(position.x));
+                position.x = Mathf.Sign(position.x) * (Constants.BORDERX + Constants.BORDERX - Mathf.Abs(transform.position.x + offsetVector.x));
                 transform.localEulerAngles = -transform.localEulerAngles;
                 _audios.Reflect.Play();
             }
@@ -235,7 +235,7 @@ public class MoveBall : MonoBehaviour, IBall
                 if (tempDistance < _ballGroupManager.ballOffsetX * Constants.scaleFactor)
                 {
                     motionResult.isUpCollider = true;
-                    float currentDistance = ModifyBallPosition(position);
+                    float currentDistance = ModifyBallPosition(tempPosition);
                     position -= _moveDirection * currentDistance;
                 }
             }

@@ -33,7 +33,7 @@ public class Pet
     {
 
         new LaunchBallRatioStruct(LauchBallType.ColorBall, "xball"),
- new LaunchBallRatioStruct(LauchBallType.Freeze, "beam"),
+ new LaunchBallRatioStruct(LauchBallType.Freeze, "freeze"),
 new LaunchBallRatioStruct(LauchBallType.Double, "double"),
         new LaunchBallRatioStruct(LauchBallType.Magic, "magic"),
  new LaunchBallRatioStruct(LauchBallType.FlyBomb, "bomb"),

@@ -33,7 +33,7 @@ public class SplitBall : ToolBall
 
     public override void shootDestory()
     {
-        Destroy(this);
+        Destroy(gameObject);
     }
 
     public void DoSplit()

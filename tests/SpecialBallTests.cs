@@ -28,6 +28,7 @@ public class SpecialBallTests
         Shoot(Field, "1003", new Vector3(8, -5));
         Assert.True(Balls <= 34 - 6);
         Assert.Equal(".", Stage.At(2, 5));
+        Assert.Equal(34 - Balls, ScoreManager.instance.shootDownBallCount);
     }
 
     [Fact]

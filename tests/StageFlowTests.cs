@@ -14,6 +14,7 @@ public class StageFlowTests
     {
         Player p = Stage.Play("r0 2 2 0 0 0 0 0 2 2\nr1 2 2 0 0 0 0 2 2 0\nr2 2 2 2 0 0 0 2 2 2\nr3 3 3 3 3 255 3 3 3 3", Stage.Order("1&2").Replace("\"boss\":0,\"bosslv\":0", "\"boss\":1,\"bosslv\":1"));
         Assert.NotNull(Object.FindObjectOfType(typeof(Boss)));
+        Assert.True(Enumerable.Range(0, 20).Select(i => { GameLogic.instance.GetEmptyPos(1, 3); return GameLogic.instance.productBall[0]; }).Distinct().Count() > 1);
         int before = Balls;
         p.Wait(10);
         Assert.True(Stage.Group.isBossStop);
