@@ -361,7 +361,7 @@ public class BallsAdo
 
     public void P_UPDATE_MAXSTAGE(int maxStage)
     {
-        UserInfo.Stage = maxStage;
+        UserInfo.MaxStage = maxStage;
         string secret = UserInfo.Encode();
         UpdateCodeString(2, secret);
     }
@@ -394,7 +394,7 @@ public class BallsAdo
         }
         else
         {
-            achs = P_ACHIVEMENT_LIST_GET().FindAll(p => p.Type == typeId && p.Status == (int)AchState.CanUse && p.Numb < Num);
+            achs = P_ACHIVEMENT_LIST_GET().FindAll(p => p.Type == typeId && p.Status == (int)AchState.CanUse && p.Numb <= Num);
         }
 
         Debug.Log("count:"+achs.Count);

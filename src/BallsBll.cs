@@ -113,7 +113,7 @@ public class BallsBll
                 if (gas > 0)
                 {
                     AddEnergy(gas);
-                    var curr = (DateTime.Now.Ticks / 10000000).ToString();
+                    var curr = (past + gas * Constants.TimeDis).ToString();
                     PlayerPrefs.SetString(Constants.TimePot, curr);
                     isAdd = true;
                 }

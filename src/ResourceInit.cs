@@ -441,6 +441,7 @@ public class ResourceInit
         FileStream file = new FileStream(path, FileMode.Open);
         byte[] bytes = new byte[(int)file.Length];
         file.Read(bytes, 0, (int)file.Length);
+        file.Close();
         Debug.Log("dataArr:" + bytes.Length);
         levelData = System.Text.Encoding.Default.GetString(bytes);
         Regex persist = new Regex(@"\n{.+?}");
@@ -475,7 +476,7 @@ public class ResourceInit
         bossType = (int)persistData["boss"];
         bossLevel = (int)persistData["bosslv"];
 
-        if (persistData["time"] != null)
+        if (persistData.ContainsKey("time") && persistData["time"] != null)
         {
             Constants.StageTime = (int)persistData["time"];
         }

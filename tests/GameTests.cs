@@ -17,6 +17,10 @@ public class GameTests
         Assert.Equal("KEY", Stage.At(7, 4));
         Assert.Equal("1", Host.Find<tk2dTextMesh>("Text Level").text);
         Assert.Empty(Engine.Errors);
+
+        Stage.Play(Stage.Rows, Stage.Order("2&2").Replace("\"time\":60,", ""));
+        Assert.Equal("KEY", Stage.At(2, 4));
+        Assert.NotNull(LaunchBallManager.instance.launchBall);
     }
 
     [Fact]
@@ -150,6 +154,7 @@ public class GameTests
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 2)), 10);
         Assert.Equal(GameState.SUCCESS, Stage.Manager.gameState);
+        Assert.Equal(25, ScoreManager.instance.shootDownBallCount);
         Assert.NotNull(GameObject.Find("Panel(Success)"));
         Assert.True(GameObject.Find("Star3").activeInHierarchy);
         UserScore record = BallsBll.GetStageInfo()[0];

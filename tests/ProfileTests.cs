@@ -90,6 +90,9 @@ public class ProfileTests
         Assert.Equal(1, UserInfo.CurrStage);
         BallsBll.UpdateStage(500);
         Assert.Equal(71, UserInfo.Stage);
+        BallsBll.UpdateMaxStage(40);
+        Assert.Equal(40, UserInfo.MaxStage);
+        Assert.Equal(71, UserInfo.Stage);
 
         BallsBll.UpdateScore(2, 2, 900, 1, true);
         BallsBll.UpdateScore(2, 1, 400, 1, true);
@@ -132,5 +135,9 @@ public class ProfileTests
         BallsBll.UpdateNick("");
         Store.Reload(path);
         Assert.Equal("泡泡王", UserInfo.Name);
+        BallsBll.UpdateNick("Tom&Jerry:2");
+        Store.Reload(path);
+        Assert.Equal("Tom&Jerry:2", UserInfo.Name);
+        Assert.Equal(5, UserInfo.Energy);
     }
 }

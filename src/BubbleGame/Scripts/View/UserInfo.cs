@@ -97,7 +97,7 @@ namespace BubbleGame.Scripts.View
                 CodeName[9] + ":" + Pet.Level + "&" +
                 CodeName[10] + ":" + Pet.CurrExp;
 
-            string[] strs = code.Split(new string[] { "&" }, StringSplitOptions.None);
+            string[] strs = System.Text.RegularExpressions.Regex.Split(code, "&(?=(?:" + string.Join("|", CodeName) + "):)");
             string newcode = string.Empty;
             for (int i = 0; i < strs.Length; i++)
             {
@@ -126,8 +126,8 @@ namespace BubbleGame.Scripts.View
                 {
                     // Every piece needs a ":", and one without it throws IndexOutOfRangeException
                     // outside any try. If a key appears twice, the later piece wins.
-                    string name = strs[i].Split(new string[] { ":" }, StringSplitOptions.None)[0];
-                    string tmp = strs[i].Split(new string[] { ":" }, StringSplitOptions.None)[1];
+                    string name = strs[i].Split(new string[] { ":" }, 2, StringSplitOptions.None)[0];
+                    string tmp = strs[i].Split(new string[] { ":" }, 2, StringSplitOptions.None)[1];
                     if (name == CodeName[j])
                     {
                         items[j] = tmp;
