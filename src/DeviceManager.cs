@@ -45,7 +45,7 @@ public class DeviceManager:MonoBehaviour
 	
 	public static string userAgent (WWWForm form)
 	{
-		return form.headers ["User-Agent"].ToString ();
+		return System.Convert.ToString (form.headers ["User-Agent"]);
 	}
 	
 	/// <summary>

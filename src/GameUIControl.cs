@@ -1007,7 +1007,7 @@ public class GameUIControl : MonoBehaviour
     private void UseProPerty_2()
     {
         if (manager.gameState == GameState.FAIL ||
-            manager.gameState == GameState.FAIL ||
+            manager.gameState == GameState.SUCCESS ||
             manager.gameState == GameState.PAUSE)
         {
             return;
@@ -1090,7 +1090,6 @@ public class GameUIControl : MonoBehaviour
     /// </summary>
     private void SinaSucShare()
     {
-        StartCoroutine(GetCapture());
         string imagePath = string.Empty;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -1111,12 +1110,11 @@ public class GameUIControl : MonoBehaviour
         content["site"] = "2pop";
         content["musicUrl"] = string.Empty;
         ShareResultEvent callback = new ShareResultEvent(ShareResultHandler);
-        ShareSDK.shareContent(PlatformType.SinaWeibo, content, callback);
+        StartCoroutine(GetCapture(PlatformType.SinaWeibo, content, callback));
     }
 
     private void SinaFailShare()
     {
-        StartCoroutine(GetCapture());
         string imagePath = string.Empty;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -1137,12 +1135,11 @@ public class GameUIControl : MonoBehaviour
         content["site"] = "2pop";
         content["musicUrl"] = string.Empty;
         ShareResultEvent callback = new ShareResultEvent(ShareResultHandler);
-        ShareSDK.shareContent(PlatformType.SinaWeibo, content, callback);
+        StartCoroutine(GetCapture(PlatformType.SinaWeibo, content, callback));
     }
 
     private void WeSucShare()
     {
-        StartCoroutine(GetCapture());
         string imagePath = string.Empty;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -1163,12 +1160,11 @@ public class GameUIControl : MonoBehaviour
         content["site"] = "2pop";
         content["musicUrl"] = string.Empty;
         ShareResultEvent callback = new ShareResultEvent(ShareResultHandler);
-        ShareSDK.shareContent(PlatformType.WeChat, content, callback);
+        StartCoroutine(GetCapture(PlatformType.WeChat, content, callback));
     }
 
     private void WeFailShare()
     {
-        StartCoroutine(GetCapture());
         string imagePath = string.Empty;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -1189,12 +1185,11 @@ public class GameUIControl : MonoBehaviour
         content["site"] = "2pop";
         content["musicUrl"] = string.Empty;
         ShareResultEvent callback = new ShareResultEvent(ShareResultHandler);
-        ShareSDK.shareContent(PlatformType.WeChat, content, callback);
+        StartCoroutine(GetCapture(PlatformType.WeChat, content, callback));
     }
 
     private void FirendFailShare()
     {
-        StartCoroutine(GetCapture());
         string imagePath = string.Empty;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -1215,12 +1210,11 @@ public class GameUIControl : MonoBehaviour
         content["site"] = "2pop";
         content["musicUrl"] = string.Empty;
         ShareResultEvent callback = new ShareResultEvent(ShareResultHandler);
-        ShareSDK.shareContent(PlatformType.WeChatMoments, content, callback);
+        StartCoroutine(GetCapture(PlatformType.WeChatMoments, content, callback));
     }
 
     private void FriendSucShare()
     {
-        StartCoroutine(GetCapture());
         string imagePath = string.Empty;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -1241,7 +1235,7 @@ public class GameUIControl : MonoBehaviour
         content["site"] = "2pop";
         content["musicUrl"] = string.Empty;
         ShareResultEvent callback = new ShareResultEvent(ShareResultHandler);
-        ShareSDK.shareContent(PlatformType.WeChatMoments, content, callback);
+        StartCoroutine(GetCapture(PlatformType.WeChatMoments, content, callback));
     }
 
     private string SceenCap()
@@ -1261,10 +1255,10 @@ public class GameUIControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Screenshot requests.
+    /// Screenshot requests; with a content, shares it once the screenshot is written.
     /// </summary>
     /// <returns>The capture.</returns>
-    private IEnumerator GetCapture()
+    private IEnumerator GetCapture(PlatformType type = PlatformType.SinaWeibo, Hashtable content = null, ShareResultEvent callback = null)
     {
         yield return new WaitForEndOfFrame();
         int width = Screen.width;
@@ -1273,6 +1267,7 @@ public class GameUIControl : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, true);
         byte[] imagebytes = tex.EncodeToJPG();
         tex.Compress(false);
+        Destroy(tex);
 
         string imagePath = string.Empty;
 
@@ -1284,6 +1279,10 @@ public class GameUIControl : MonoBehaviour
         imagePath = imagePath + "/screencapture.jpg";
 
         File.WriteAllBytes(imagePath, imagebytes);
+        if (content != null)
+        {
+            ShareSDK.shareContent(type, content, callback);
+        }
     }
     public void ShareResultHandler(ResponseState state, PlatformType type, Hashtable shareInfo, Hashtable error, bool end)
     {

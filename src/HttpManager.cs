@@ -1,9 +1,9 @@
 /*
  * Runs GET and POST requests through Unity's WWW and calls back when each one finishes. Both Add
  * methods append the IMEI, app version, qd=0 and the current UserInfo.Lxt token to the URL, then
- * key the request by that full URL. A call for a URL that is still loading joins the running
- * request. Once per frame, Update invokes every success or every error callback of each finished
- * request, exactly once.
+ * key the request by that full URL. A call for a URL whose request is still loading, or has
+ * finished but not yet been handed to its callbacks, joins that request. Once per frame, Update
+ * invokes every success or every error callback of each finished request, exactly once.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -16,7 +16,8 @@ using System;
 public class  HttpManager:MonoBehaviour
 {	
 	/// <summary>
-	/// Finished requests stay here, marked bHasDeal, until the same URL is requested again.
+	/// Finished requests stay here, marked bHasDeal once their callbacks ran, until the same URL is
+	/// requested again.
 	/// </summary>
 	private Dictionary<string, WWWRequest> m_WWWMap = new Dictionary<string, WWWRequest>();	
 	/// <summary>
@@ -105,10 +106,10 @@ public class  HttpManager:MonoBehaviour
             }
             else
             {
-                // If the same URL is still loading, this caller's callback, error handler and
-                // parameter join the running request. If it has finished, it is replaced by a
+                // If the same URL has not been handed to its callbacks yet, this caller's callback,
+                // error handler and parameter join that request. Once it has, it is replaced by a
                 // fresh request.
-                if (!m_WWWMap[url].wwwObject.isDone)
+                if (!m_WWWMap[url].bHasDeal)
                 {
                     m_WWWMap[url].calbackFun += callBackFun;
                     m_WWWMap[url].errorFun += errFun;
@@ -151,7 +152,7 @@ public class  HttpManager:MonoBehaviour
                 m_WWWMap.Add(url, new WWWRequest(url, form, callBackFun, errFun, customParam));
             else
             {
-                if (!m_WWWMap[url].wwwObject.isDone)
+                if (!m_WWWMap[url].bHasDeal)
                 {
                     m_WWWMap[url].calbackFun += callBackFun;
                     m_WWWMap[url].errorFun += errFun;

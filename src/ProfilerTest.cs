@@ -12,7 +12,7 @@ public class ProfilerTest : MonoBehaviour {
 		}
 		else
 		{
-			DontDestroyOnLoad(gameObject);
+			Destroy(gameObject);
 		}
 	}
 	// Update is called once per frame

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 
 
 public class Rename : MonoBehaviour {
@@ -40,7 +41,7 @@ public class Rename : MonoBehaviour {
 					fileInfoDic.Add(index, f);
 				}
 			}
-			foreach(KeyValuePair<int,string> kv in fileInfoDic)
+			foreach(KeyValuePair<int,string> kv in fileInfoDic.OrderBy(k => rs.start > 0 ? -k.Key : k.Key))
 			{
 				int index = kv.Key + rs.start;
 				string newName = Path.Combine(path, index + ".txt");

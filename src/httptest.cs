@@ -107,6 +107,7 @@ public class httptest: MonoBehaviour
 	{
 		
 		Person ht = JsonManager.DeserialiseFromJson<Person> (wwwParam.text);
+		if (ht == null) return;
 		
 		laTxt = ht.msg;
 		

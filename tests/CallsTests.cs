@@ -116,6 +116,13 @@ public class CallsTests
         Assert.Equal("two", File.ReadAllText(Path.Combine(dir, "12.txt")));
         Assert.True(File.Exists(Path.Combine(dir, "note.txt")));
         Assert.False(File.Exists(Path.Combine(dir, "1.txt")));
+
+        File.WriteAllText(Path.Combine(dir, "13.txt"), "three");
+        File.WriteAllText(Path.Combine(dir, "14.txt"), "four");
+        rename.renameStr[0].start = 1;
+        Engine.Call(rename, "RenameAll", null, false);
+        Assert.Equal("one", File.ReadAllText(Path.Combine(dir, "12.txt")));
+        Assert.Equal("four", File.ReadAllText(Path.Combine(dir, "15.txt")));
     }
 
     /// <summary>A chapter panel of three level buttons, as the editor lays one out.</summary>

@@ -129,6 +129,7 @@ public class ServiceTests
         Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"2&2\""));
         Assert.Equal(7, cn.sharesdk.unity3d.ShareSDK.Config.Count);
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 1)), 10);
+        File.Delete(Application.persistentDataPath + "/screencapture.jpg");
         p.Tap("Button Sina Share");
         p.Wait(0.5f);
         Assert.StartsWith("恭喜您获得", Popup);
@@ -161,6 +162,12 @@ public class ServiceTests
         Assert.Equal(2, ok);
         Assert.Equal(1, failed);
         Assert.StartsWith("r0 ", seen.text);
+
+        http.AddDownRequest("http://levels.example/6.txt", (w, param) => ok++, w => failed++);
+        p.Run(1);
+        http.AddDownRequest("http://levels.example/6.txt", (w, param) => ok++, w => failed++);
+        p.Run(1);
+        Assert.Equal(4, ok);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the ShareSDK sharing service's Unity plugin (cn.sharesdk.unity3d). It keeps the platforms'
 // config and, on the next frame, answers shareContent through the given handler: Success when the platform
-// was configured and the shared image exists, Fail otherwise. Nothing leaves this machine.
+// was configured and the shared image existed when shareContent was called, Fail otherwise. Nothing leaves
+// this machine.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -25,12 +26,13 @@ namespace cn.sharesdk.unity3d
 
         public static void shareContent(PlatformType type, Hashtable content, ShareResultEvent resultHandler)
         {
+            string image = content["image"] as string;
+            bool found = !string.IsNullOrEmpty(image) && File.Exists(image);
             Engine.Post(() =>
             {
-                string image = content["image"] as string;
                 Hashtable error = null;
                 if (AppKey == null || !Config.ContainsKey(type)) error = new Hashtable { { "error_msg", "platform not configured" } };
-                else if (string.IsNullOrEmpty(image) || !File.Exists(image)) error = new Hashtable { { "error_msg", "image not found: " + image } };
+                else if (!found) error = new Hashtable { { "error_msg", "image not found: " + image } };
                 if (error == null) Shared.Add(content);
                 resultHandler(error == null ? ResponseState.Success : ResponseState.Fail, type, content, error, true);
             });

@@ -280,6 +280,7 @@ namespace UnityEngine
         {
             if (Object.IsNull(obj)) return;
             Component comp = obj as Component;
+            if (comp == null && !(obj is GameObject)) { obj.destroyed = true; return; }
             if (comp != null && !(comp is Transform))
             {
                 if (comp.awoken) Safe(comp, "OnDestroy");
