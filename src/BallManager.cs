@@ -65,16 +65,16 @@ public class BallManager
         set
         {
             if (x < 0 || y < 0) return;
-            if (mBubbles.Find(p => p.x == x && p.y == y) != null)
+            BallGameObject bubble = mBubbles.Find(p => p.x == x && p.y == y);
+            if (bubble != null)
             {
-                BallGameObject bubble = mBubbles.Find(p => p.x == x && p.y == y);
-                if (value == null && bubble != null)
+                if (value == null)
                 {
                     mBubbles.Remove(bubble);
                     var ball = GetBackup(x, y);
                     mBackUp.Remove(ball);
                 }
-                else if (bubble != null)
+                else
                 {
                     bubble.self = value.gameObject;
                     //修改坐标
