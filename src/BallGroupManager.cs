@@ -454,9 +454,9 @@ public class BallGroupManager : MonoBehaviour
             {
                 gridPos.x = 0;
             }
-            else if (gridPos.x > 8)
+            else if (gridPos.x > Constants.BALLGROUPWIDTH - 1)
             {
-                gridPos.x = 8;
+                gridPos.x = Constants.BALLGROUPWIDTH - 1;
             }
             return gridPos;
 		}

@@ -589,7 +589,7 @@ public class BallsBll
         {
             return 0;
         }
-        int amount = (int)(Mathf.Pow(1.1f, (currStage-1) % 30) * 135);
+        int amount = (int)(Mathf.Pow(Constants.StageRewardPercent, (currStage-1) % Constants.ChapterStageNum) * Constants.StageBaseReward);
         List<UserScore> userScores = GetStageInfo();
         int winNum = userScores[currStage - 1].WinNum;
         float damp = 1;

@@ -305,7 +305,7 @@ public class GameUIControl : MonoBehaviour
             BallsBll.AddBombNum(Code.EasyDecode(ScoreManager.instance.StageFlyBomb));
             ScoreManager.instance.ResetFlyBomb();
 
-            int i = UserInfo.CurrStage / 30 + 1;
+            int i = UserInfo.CurrStage / Constants.ChapterStageNum + 1;
             PlayerPrefs.SetInt("gameback", i);
             PlayerPrefs.SetString("LoadingScene", "Menu");
             Constants.FromGame = true;

@@ -26,7 +26,7 @@ public class SelectLevelPanel : MonoBehaviour
     public void SetChapter(){
         List<UserScore> userStages = BallsBll.GetStageInfo();
         int maxStage = UserInfo.Stage + UserInfo.Distance;
-        int levelInMap = maxStage - 30*mapIndex;
+        int levelInMap = maxStage - Constants.ChapterStageNum*mapIndex;
         GameObject go = GameObject.Find("Button " + levelInMap.ToString());
         if(go != null){
                     GameObject _circle = GameObject.Instantiate(Resources.Load("Prefab/UI Prefabs/Circle") as GameObject) as GameObject;
