@@ -237,14 +237,14 @@ public class AudioControl : MonoBehaviour {
 	public void ResetSound()
 	{
 		if(PlayerPrefs.HasKey("IsMusicOn")){
-			if((int)PlayerPrefs.GetInt("IsMusicOn") == 0){
+			if(PlayerPrefs.GetInt("IsMusicOn") == 0){
 				BGMusic.volume = 0;
 			}else{
 				BGMusic.volume = PlayerPrefs.GetFloat("soundvalue", 1);
 			}
 		}
 		if(PlayerPrefs.HasKey("IsSoundOn")){
-			if((int)PlayerPrefs.GetInt("IsSoundOn") == 0){
+			if(PlayerPrefs.GetInt("IsSoundOn") == 0){
 				AudioListener.volume = 0;
 			}else{
 				AudioListener.volume = PlayerPrefs.GetFloat("soundvalue", 1);

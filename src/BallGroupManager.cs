@@ -463,9 +463,7 @@ public class BallGroupManager : MonoBehaviour
 
 		public Vector3 GetRealPos(VectorCoor vec)
 		{
-		    Vector3 pos = new Vector3(startTransform.position.x + vec.x * ballOffsetX+(vec.y%2)*0.5f*ballOffsetX,startTransform.position.y-vec.y*ballOffsetY,startTransform.position.z);
-
-            return pos;
+		    return new Vector3(startTransform.position.x + vec.x * ballOffsetX+(vec.y%2)*0.5f*ballOffsetX,startTransform.position.y-vec.y*ballOffsetY,startTransform.position.z);
 		}
             #endregion
             #region ...

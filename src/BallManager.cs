@@ -177,9 +177,7 @@ public class BallManager
             }
         }
         neigbor.Add(GetBackup(xIndex, yIndex));
-        List<BallGameObject> neig = neigbor.FindAll(p => p != null);
-
-        return neig;
+        return neigbor.FindAll(p => p != null);
 
     }
 
@@ -414,8 +412,7 @@ public class BallManager
 
     public List<BallGameObject> GetLinkList(int row)
     {
-        List<BallGameObject> linkList = mBubbles.FindAll(p => p.y >= row);
-        return linkList;
+        return mBubbles.FindAll(p => p.y >= row);
     }
 
     public GameObject GetBallByRow(int row)

@@ -8,8 +8,8 @@ public class BallsBll
 {
     public static void GetUserInfo()
     {
-        BallsAdo dalBll = new BallsAdo();
-        dalBll.P_USER_INFO_GET();
+        BallsAdo dal = new BallsAdo();
+        dal.P_USER_INFO_GET();
     }
 
     public static void UpdateScore(int stage, int star, int score,int treaNum)
@@ -19,19 +19,19 @@ public class BallsBll
 
     public static void UpdateScore(int stage, int star, int score,int treaNum,bool isWin)
     {
-        BallsAdo dalBll = new BallsAdo();
-        dalBll.P_UPDATE_SCORE(stage, star, score,treaNum,isWin);
+        BallsAdo dal = new BallsAdo();
+        dal.P_UPDATE_SCORE(stage, star, score,treaNum,isWin);
     }
     public static void UpdateCrown(int stage)
     {
-        BallsAdo dalBll = new BallsAdo();
-        dalBll.P_UPDATE_CROWN(stage,1);
+        BallsAdo dal = new BallsAdo();
+        dal.P_UPDATE_CROWN(stage,1);
     }
 
     public static void UpdateCurrStage(int stage)
     {
-        BallsAdo dalBll = new BallsAdo();
-        dalBll.P_UPDATE_CURRSTAGE(stage - 1);
+        BallsAdo dal = new BallsAdo();
+        dal.P_UPDATE_CURRSTAGE(stage - 1);
     }
 
     //本地判断
@@ -57,8 +57,8 @@ public class BallsBll
     public static void RecoverEnergy()
     {
         GetUserInfo();
-        BallsAdo dalBll = new BallsAdo();
-        dalBll.P_UPDATE_USER_ENERGY(UserInfo.MaxEnergy);
+        BallsAdo dal = new BallsAdo();
+        dal.P_UPDATE_USER_ENERGY(UserInfo.MaxEnergy);
     }
 
     public static bool DeductEnergy(int energy)
@@ -137,9 +137,8 @@ public class BallsBll
 
     public static List<UserScore> GetStageInfo()
     {
-        BallsAdo dalBll = new BallsAdo();
-        List<UserScore> score = dalBll.P_USER_SCORES_GET();
-        return score;
+        BallsAdo dal = new BallsAdo();
+        return dal.P_USER_SCORES_GET();
     }
 
 
@@ -489,41 +488,36 @@ public class BallsBll
     public static List<UserTool> GetGoodsList()
     {
         BallsAdo dal = new BallsAdo();
-        List<UserTool> gl = dal.P_TOOL_LIST_GET();
-        return gl;
+        return dal.P_TOOL_LIST_GET();
     }
 
     public static List<Achivement> GetAchivementList()
     {
         BallsAdo dal = new BallsAdo();
-        List<Achivement> al = dal.P_ACHIVEMENT_LIST_GET();
-        return al;
+        return dal.P_ACHIVEMENT_LIST_GET();
     }
 
     public static AwardResult GetAward(int id)
     {
         BallsAdo dal = new BallsAdo();
-        AwardResult ar = dal.P_ACHIVEMENT_AWARD_GET(id);
-        return ar;
+        return dal.P_ACHIVEMENT_AWARD_GET(id);
     }
 
     public static List<Achivement> CheckAchivement(int type, int num)
     {
         BallsAdo dal = new BallsAdo();
-        List<Achivement> al = dal.P_ACHIVEMENT_CHECK(type, num);
-        return al;
+        return dal.P_ACHIVEMENT_CHECK(type, num);
     }
 
     public static List<Achivement> CheckAchivements(int star)
     {
         BallsAdo dal = new BallsAdo();
-        List<Achivement> al = dal.P_ACHIVEMENT_CHECK(
+        return dal.P_ACHIVEMENT_CHECK(
             UserInfo.CurrStage + 1, 
             star, 
             ScoreManager.instance.StageFish,
             Code.EasyDecode(ScoreManager.instance.CurrentScore),
             Code.EasyDecode(ScoreManager.instance.StagePearl));
-        return al;
     }
 
     public static void Sign(List<Reward> rewards)

@@ -131,23 +131,20 @@ public class Code
     public static int EasyDecode(string code)
     {
         string str = EDecode(code);
-        int num = int.Parse(str);
-        return num;
+        return int.Parse(str);
     }
 
     public static long EasyDecodeToLong(string code)
     {
         string str = EDecode(code);
-        long num = long.Parse(str);
-        return num;
+        return long.Parse(str);
 
     }
 
     public static float EasyDecodeToFloat(string code)
     {
         string str = EDecode(code);
-        float num = float.Parse(str);
-        return num;
+        return float.Parse(str);
     }
 
 

@@ -39,7 +39,7 @@ public class DeviceManager:MonoBehaviour
 
 	public static Vector2 screen ()
 	{
-	    return new Vector2((float) Screen.width, (float) Screen.height);
+	    return new Vector2(Screen.width, Screen.height);
 	}
 
 	
@@ -78,7 +78,6 @@ public class DeviceManager:MonoBehaviour
 	/// <returns><c>true</c> if this instance is network reachable; otherwise, <c>false</c>.</returns>
 	public static bool isNetWorkReachable ()
 	{
-		bool flag = (Application.internetReachability != NetworkReachability.NotReachable);
-		return flag;
+		return Application.internetReachability != NetworkReachability.NotReachable;
 	}
 }

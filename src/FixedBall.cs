@@ -149,7 +149,7 @@ public class FixedBall : MonoBehaviour, IBall
         if (withEffect)
         {
             GameObject prt = particle.particleByType(this);
-            if ((bool)prt
+            if (prt != null
                 && gameObject.GetComponent<MagicBall>() == null 
                 && gameObject.GetComponent<DoubleBall>() == null)
             {

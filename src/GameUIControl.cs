@@ -229,13 +229,13 @@ public class GameUIControl : MonoBehaviour
 
         if (id_prop_1 != -1)
         {
-            text_prop_1.text = BallsBll.GetUserTool((int)id_prop_1).Numb.ToString();
+            text_prop_1.text = BallsBll.GetUserTool(id_prop_1).Numb.ToString();
             sprite_prod_1.GetComponent<tk2dSprite>().spriteId = GetSpriteId(id_prop_1);
         }
 
         if (id_prop_2 != -1)
         {
-            text_prop_2.text = BallsBll.GetUserTool((int)id_prop_2).Numb.ToString();
+            text_prop_2.text = BallsBll.GetUserTool(id_prop_2).Numb.ToString();
             sprite_prod_2.GetComponent<tk2dSprite>().spriteId = GetSpriteId(id_prop_2);
         }
 
@@ -485,8 +485,8 @@ public class GameUIControl : MonoBehaviour
             
             _audio.rebirth.Play();
             _audio.BGMusic.Play();
-            text_prop_1.text = BallsBll.GetUserTool((int)id_prop_1).Numb.ToString();
-            text_prop_2.text = BallsBll.GetUserTool((int)id_prop_2).Numb.ToString();
+            text_prop_1.text = BallsBll.GetUserTool(id_prop_1).Numb.ToString();
+            text_prop_2.text = BallsBll.GetUserTool(id_prop_2).Numb.ToString();
         }
         else
         {

@@ -107,9 +107,7 @@ public class GameWidget : MonoBehaviour
             LaunchBallManager.instance.ReloadLaunchBall();
         }
 
-        var lastBall = LaunchBallManager.instance.launchBall;
-
-        return lastBall;
+        return LaunchBallManager.instance.launchBall;
     }
 
     //game over

@@ -11,7 +11,7 @@ public class LaunchScene : MonoBehaviour
     {
         // Aspect is divided by 0.6, so a 720×1280 screen gives 0.9375 and the camera size grows by
         // about 6.7%.
-        float ratio = (float)Screen.width / (float)Screen.height / 0.6f;
+        float ratio = (float)Screen.width / Screen.height / 0.6f;
         if (ratio < 1 && ratio > 0)
         {
             Camera.main.orthographicSize /= ratio;

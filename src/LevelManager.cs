@@ -265,17 +265,16 @@ public class LevelManager : MonoBehaviour
 
     public string TickToTime(int counts)
     {
-        int PositiveInteger = (int) Math.Floor(counts/60f);
-        int Decimal = counts%60;
-        string time1 = PositiveInteger + string.Empty;
-        string time2 = Decimal + string.Empty;
-        if (Decimal < 10)
+        int minutes = (int) Math.Floor(counts/60f);
+        int seconds = counts%60;
+        string time1 = minutes + string.Empty;
+        string time2 = seconds + string.Empty;
+        if (seconds < 10)
         {
-            if (Decimal == 0) time2 = "00";
+            if (seconds == 0) time2 = "00";
             else time2 = "0" + time2;
         }
-        string reslut = "(" + time1 + ":" + time2 + ")";
-        return reslut;
+        return "(" + time1 + ":" + time2 + ")";
     }
 
     public void ShowGiftPay()
@@ -691,7 +690,7 @@ public class LevelManager : MonoBehaviour
         {
             NeedExp.text = Pet.ExpData[Pet.Level] + string.Empty;
             CurrExp.text = Pet.CurrExp + string.Empty;
-            ExpBar.value = (float) Pet.CurrExp/(float) Pet.ExpData[Pet.Level];
+            ExpBar.value = (float) Pet.CurrExp/Pet.ExpData[Pet.Level];
             FeedMoney.text = (Pet.ExpData[Pet.Level]/10) + string.Empty;
             ///技能描述
             SkillImg.spriteName = Pet.SkillsImg[Pet.Level];

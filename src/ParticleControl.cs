@@ -157,12 +157,12 @@ public class ParticleControl : MonoBehaviour {
 	}
 
 	public IEnumerator SuccessEffect(Vector3 pos){
-		GameObject fish = (GameObject)GameObject.Instantiate(Resources.Load("Particle/Key Effect")) as GameObject;
-		fish.transform.position = pos + new Vector3(0,0,-0.1f);
+		GameObject keyEffect = GameObject.Instantiate(Resources.Load("Particle/Key Effect")) as GameObject;
+		keyEffect.transform.position = pos + new Vector3(0,0,-0.1f);
 
-		iTween.ScaleTo(fish, iTween.Hash("scale", Vector3.one,"time",0.32f));
+		iTween.ScaleTo(keyEffect, iTween.Hash("scale", Vector3.one,"time",0.32f));
 		yield return new WaitForSeconds(0.5f);
-		fish.GetComponent<KeyBallEffect>().PlayEffect();
+		keyEffect.GetComponent<KeyBallEffect>().PlayEffect();
 	}
 	
 

@@ -58,7 +58,7 @@ public class ScreenFit : MonoBehaviour
         colliderSizeOffsetY = new Vector3(0, 7f, 0);
 
 
-        screenRatio = (float)Screen.width / (float)Screen.height;
+        screenRatio = (float)Screen.width / Screen.height;
         if (screenRatio >= maxScreenRatio)
         {
             ScreenFitting(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero);

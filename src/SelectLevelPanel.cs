@@ -58,8 +58,8 @@ public class SelectLevelPanel : MonoBehaviour
     /// </summary>
     void PanelScreenFit (  ){
 
-        float width = (float)Screen.width;
-        float height = (float)Screen.height;
+        float width = Screen.width;
+        float height = Screen.height;
         float deviceScreen = width / height;
         float minScreenRatio = 0.5620609f;
         float ratio = deviceScreen / minScreenRatio;

@@ -83,8 +83,7 @@ public class UserScoresManager
         {
             UserScores[stage - 1].WinNum++;
         }
-        string newcode = Encode();
-        return newcode;
+        return Encode();
     }
 
     public string Encode()

@@ -71,9 +71,7 @@ public class JsonManager
 		jsonstr = jsonstr.Replace ("\n", System.String.Empty);
 		
 			
-		T serialiseObj = JsonMapper.ToObject<T> (jsonstr);
-            
-		return serialiseObj;
+		return JsonMapper.ToObject<T> (jsonstr);
      } 
    
 	public static string SerialiseToJson(object obj)
