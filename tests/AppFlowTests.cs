@@ -4,7 +4,7 @@ using Xunit;
 public class AppFlowTests
 {
     [Fact]
-    public void J1_SplashWidensANarrowScreenThenLoadsTheMenu()
+    public void SplashWidensANarrowScreenThenLoadsTheMenu()
     {
         Player p = Host.Start("LaunchScene");
         Assert.True(Camera.main.orthographicSize > 1.06f);
@@ -17,7 +17,7 @@ public class AppFlowTests
     }
 
     [Fact]
-    public void J3_EnterOnANewPlayersSavePlaysTheTutorialStage()
+    public void EnterOnANewPlayersSavePlaysTheTutorialStage()
     {
         Player p = Host.Start("Menu");
         Constants.GuideMode = false;
@@ -29,7 +29,7 @@ public class AppFlowTests
     }
 
     [Fact]
-    public void J6_TheLoadingBarFillsThenTheGameSceneIsAskedFor()
+    public void TheLoadingBarFillsThenTheGameSceneIsAskedFor()
     {
         Player p = Host.Start("Loading");
         p.Wait(0.75f);
@@ -42,7 +42,7 @@ public class AppFlowTests
     }
 
     [Fact]
-    public void J7_TheAdditiveLoaderLoadsTheSavedSceneAndDropsItsScreen()
+    public void TheAdditiveLoaderLoadsTheSavedSceneAndDropsItsScreen()
     {
         Store.Fresh();
         PlayerPrefs.SetString("LoadingScene", "Menu");

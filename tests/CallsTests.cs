@@ -9,7 +9,7 @@ using Xunit;
 public class CallsTests
 {
     [Fact]
-    public void J54_TheServerSignInGivesPearlsOrTools()
+    public void TheServerSignInGivesPearlsOrTools()
     {
         Store.Fresh();
         BallsBll.Sign(new List<Reward> { new Reward { typeid = 0, num = 300 }, new Reward { typeid = 2, num = 3 } });
@@ -19,7 +19,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J55_AchievementsAreReachedThenTheirAwardIsTakenOnce()
+    public void AchievementsAreReachedThenTheirAwardIsTakenOnce()
     {
         Store.Fresh();
         List<Achivement> all = BallsBll.GetAchivementList();
@@ -44,7 +44,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J55_ThreeStarsOnAStageReachTheStageAchievement()
+    public void ThreeStarsOnAStageReachTheStageAchievement()
     {
         Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta);
         BallsBll.UpdateStage(10);
@@ -55,7 +55,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J56_StageRewardsShrinkWithWinsAndExtraRewardsDoubleTheFirst()
+    public void StageRewardsShrinkWithWinsAndExtraRewardsDoubleTheFirst()
     {
         Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta);
         Assert.Equal(135, BallsBll.StageReward());
@@ -75,7 +75,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J57_APassGoalFiresWhenItsCountIsReached()
+    public void APassGoalFiresWhenItsCountIsReached()
     {
         int passed = 0;
         PassController.PassEvent = () => passed++;
@@ -101,7 +101,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J61_RenameAllShiftsTheNumberedLevelFiles()
+    public void RenameAllShiftsTheNumberedLevelFiles()
     {
         Store.Fresh();
         string dir = Path.Combine(Application.dataPath, "Levels" + Path.GetRandomFileName());
@@ -148,7 +148,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J23_AChapterButtonStartsItsStageThroughTheAdditiveLoader()
+    public void AChapterButtonStartsItsStageThroughTheAdditiveLoader()
     {
         Player p = Host.Start("Select", () => { PlayerPrefs.SetInt("UserGuide", 1); BallsBll.UpdateScore(1, 2, 100, 0, true); BallsBll.UpdateStage(1); });
         SelectLevelPanel chapter = Chapter();
@@ -166,7 +166,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J61_TheToolsSwapFontsAndWhitenDisabledButtonsAndTheChapterPanelFindsItsButtons()
+    public void TheToolsSwapFontsAndWhitenDisabledButtonsAndTheChapterPanelFindsItsButtons()
     {
         Store.Fresh();
         Engine.Reset();
@@ -191,7 +191,7 @@ public class CallsTests
     }
 
     [Fact]
-    public void J61_ProfilerKeysSwitchTheProfilerLog()
+    public void ProfilerKeysSwitchTheProfilerLog()
     {
         Player p = Host.Start("Menu");
         new GameObject("Profiler").AddComponent<ProfilerTest>();

@@ -6,7 +6,7 @@ using Xunit;
 public class GameTests
 {
     [Fact]
-    public void J24_TheCurrentStagesLevelFileBuildsTheBoard()
+    public void TheCurrentStagesLevelFileBuildsTheBoard()
     {
         Player p = Host.Start("Game");
         Assert.Equal("Game", Engine.CurrentScene);
@@ -24,7 +24,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J25_ReadyGoStartsTheStageThenTheFieldMoves()
+    public void ReadyGoStartsTheStageThenTheFieldMoves()
     {
         Player p = Host.Start("Game");
         Assert.NotEqual(GameState.START, Stage.Manager.gameState);
@@ -38,7 +38,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J26_AShotFliesToThePointAndReboundsFromTheWall()
+    public void AShotFliesToThePointAndReboundsFromTheWall()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, new Vector3(-22f, -15f), 0.2f);
@@ -50,7 +50,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J27_ThreeOfOneColourPopAndScore()
+    public void ThreeOfOneColourPopAndScore()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&1"));
         Stage.ShootBelow(p, 3, 2);
@@ -61,7 +61,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J28_BallsLeftHangingFall()
+    public void BallsLeftHangingFall()
     {
         Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 0 0 0 1 1 0 0 0 0\nr2 0 0 0 0 3 0 0 0 0", Stage.Order("1&1"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(3, 2)), 2.5f);
@@ -74,7 +74,7 @@ public class GameTests
     const string Sinking = ",\"speed\":6";
 
     [Fact]
-    public void J29_TheFieldSinksPastTheDangerLineToTheDeathLine()
+    public void TheFieldSinksPastTheDangerLineToTheDeathLine()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2", Sinking));
         float top = Stage.Group.ballGroupTran.position.y;
@@ -87,7 +87,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J30_TheNextBallWaitsAndSwapsWithTheLaunchBall()
+    public void TheNextBallWaitsAndSwapsWithTheLaunchBall()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&3&2"));
         LaunchBallManager launch = LaunchBallManager.instance;
@@ -103,7 +103,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J35_PauseByEscapeAndResumeByThePlayButton()
+    public void PauseByEscapeAndResumeByThePlayButton()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         p.Command("key Escape");
@@ -121,7 +121,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J39_AFailedStageIsRevivedWithAnOwnedReviveTool()
+    public void AFailedStageIsRevivedWithAnOwnedReviveTool()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2", Sinking));
         BallsBll.PurchaseEffect(2);
@@ -135,7 +135,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J40_WithoutAReviveToolTheOfferIsDeclinedAndTheStageIsLost()
+    public void WithoutAReviveToolTheOfferIsDeclinedAndTheStageIsLost()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2", Sinking));
         MMPay.GetInstance().SetCallBackName("Game Manager");
@@ -149,7 +149,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J41_HittingTheKeyBallWinsTheStageAndSavesTheRecord()
+    public void HittingTheKeyBallWinsTheStageAndSavesTheRecord()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 2)), 10);
@@ -166,7 +166,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J43_RestartCostsOneEnergyAndReloadsTheStage()
+    public void RestartCostsOneEnergyAndReloadsTheStage()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         p.Command("key Escape");

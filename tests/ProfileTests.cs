@@ -5,7 +5,7 @@ using Xunit;
 public class ProfileTests
 {
     [Fact]
-    public void J48_ProfileLoadsTheNewPlayerSaveAndKeepsWhatIsSaved()
+    public void ProfileLoadsTheNewPlayerSaveAndKeepsWhatIsSaved()
     {
         string path = Store.Fresh();
         Assert.Equal("guest", UserInfo.Name);
@@ -21,7 +21,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J49_EnergyIsDeductedOnlyWhileThereIsEnoughAndStaysWithinItsBounds()
+    public void EnergyIsDeductedOnlyWhileThereIsEnoughAndStaysWithinItsBounds()
     {
         Store.Fresh();
         Assert.False(BallsBll.DeductEnergy(6));
@@ -44,7 +44,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J49_EnergyComesBackOneEveryTenMinutes()
+    public void EnergyComesBackOneEveryTenMinutes()
     {
         Store.Fresh();
         bool added;
@@ -60,7 +60,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J50_PearlsAreAddedAndDeductedButNeverBelowZero()
+    public void PearlsAreAddedAndDeductedButNeverBelowZero()
     {
         Store.Fresh();
         Assert.False(BallsBll.AddMoney(-5));
@@ -77,7 +77,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J51_StagesOnlyRiseAndScoresKeepTheBest()
+    public void StagesOnlyRiseAndScoresKeepTheBest()
     {
         Store.Fresh();
         BallsBll.UpdateStage(3);
@@ -111,7 +111,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J52_ToolsAreCountedUsedAndRefusedWhenNoneAreLeft()
+    public void ToolsAreCountedUsedAndRefusedWhenNoneAreLeft()
     {
         Store.Fresh();
         Assert.False(BallsBll.UseTools(1));
@@ -128,7 +128,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J53_RenameKeepsTheNameAndIgnoresAnEmptyOne()
+    public void RenameKeepsTheNameAndIgnoresAnEmptyOne()
     {
         string path = Store.Fresh();
         BallsBll.UpdateNick("泡泡王");

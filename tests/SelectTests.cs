@@ -13,7 +13,7 @@ public class SelectTests
     static string Popup { get { return ((PopWindow)Object.FindObjectOfType(typeof(PopWindow))).Content.text; } }
 
     [Fact]
-    public void J8_TheMapShowsOpenLockedAndClosedStages()
+    public void TheMapShowsOpenLockedAndClosedStages()
     {
         Player p = Host.Start("Select", () => { Done(); BallsBll.UpdateStage(5); BallsBll.UpdateScore(1, 3, 500, 0, true); });
         LevelBall[] stages = Stages;
@@ -27,7 +27,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J9_AStageStartsFromItsBoardAndCostsOneEnergy()
+    public void AStageStartsFromItsBoardAndCostsOneEnergy()
     {
         Player p = Host.Start("Select", () => { Done(); BallsBll.UpdateStage(5); });
         p.Tap("LevelBall(Clone)#6");
@@ -47,7 +47,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J9_WithoutEnergyAStageDoesNotStart()
+    public void WithoutEnergyAStageDoesNotStart()
     {
         Player p = Host.Start("Select", () => { Done(); BallsBll.AddEnergy(-5); });
         p.Tap("LevelBall(Clone)");
@@ -57,7 +57,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J10_EnergyComesBackWhileTheMapIsOpen()
+    public void EnergyComesBackWhileTheMapIsOpen()
     {
         long now = System.DateTime.Now.Ticks / 10000000;
         Player p = Host.Start("Select", () => { Done(); BallsBll.AddEnergy(-2); PlayerPrefs.SetString(Constants.TimePot, (now - 600 - 5).ToString()); });
@@ -67,7 +67,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J11_TheShopListsItsTwoBoards()
+    public void TheShopListsItsTwoBoards()
     {
         Player p = Host.Start("Select", () => { Done(); BallsBll.AddBombNum(2); });
         p.Tap("Button Shop");
@@ -84,7 +84,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J12_APowerUpIsBoughtWithPearlsUpToItsMaximum()
+    public void APowerUpIsBoughtWithPearlsUpToItsMaximum()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Shop");
@@ -110,7 +110,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J16_FeedingThePetRaisesItsLevelAndItsRewards()
+    public void FeedingThePetRaisesItsLevelAndItsRewards()
     {
         Player p = Host.Start("Menu", Done);
         p.Tap("Button Enter");
@@ -125,7 +125,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J17_MusicAndSoundSwitchesAreKeptAndApplied()
+    public void MusicAndSoundSwitchesAreKeptAndApplied()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Setting");
@@ -147,7 +147,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J19_TheGuidePagesListEveryKindOfBall()
+    public void TheGuidePagesListEveryKindOfBall()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Guide");
@@ -160,7 +160,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J20_TheFirstRunTutorialEndsOnTheStartBoard()
+    public void TheFirstRunTutorialEndsOnTheStartBoard()
     {
         Player p = Host.Start("Select", () => Constants.TkAcount = TDGAAccount.SetAccount("menu"));
         for (int i = 0; i < 3; i++) p.Tap("ClickArea");
@@ -180,7 +180,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J21_TheTutorialStageCanBePlayedAgain()
+    public void TheTutorialStageCanBePlayedAgain()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Tutorial");
@@ -191,7 +191,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J22_EscapeGoesBackPageByPageToTheMenu()
+    public void EscapeGoesBackPageByPageToTheMenu()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Shop");
@@ -208,7 +208,7 @@ public class SelectTests
     }
 
     [Fact]
-    public void J44_BackToTheMapFromAStage()
+    public void BackToTheMapFromAStage()
     {
         Player p = Host.Start("Game", Done);
         p.Wait(3.5f);

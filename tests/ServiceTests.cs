@@ -11,7 +11,7 @@ public class ServiceTests
     static void Done() { PlayerPrefs.SetInt("UserGuide", 1); }
 
     [Fact]
-    public void J2_TheFirstVisitOfTheDayGivesPearlsThenOffersTheGift()
+    public void TheFirstVisitOfTheDayGivesPearlsThenOffersTheGift()
     {
         Player p = Host.Start("Menu", Done);
         p.Wait(0.5f);
@@ -34,7 +34,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J4_EscapeOnTheMenuAsksThenQuits()
+    public void EscapeOnTheMenuAsksThenQuits()
     {
         Player p = Host.Start("Menu");
         p.Command("key Escape");
@@ -45,7 +45,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J5_TheAnalyticsSessionFollowsTheApplication()
+    public void TheAnalyticsSessionFollowsTheApplication()
     {
         TalkingDataGA.Calls.Clear();
         Player p = Host.Start("Menu");
@@ -59,7 +59,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J13_ARealMoneyPurchaseReachesTheBillingWhichTakesNoPayment()
+    public void ARealMoneyPurchaseReachesTheBillingWhichTakesNoPayment()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Shop");
@@ -74,7 +74,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J14_APaidPurchaseGrantsItsItem()
+    public void APaidPurchaseGrantsItsItem()
     {
         Player p = Host.Start("Select", Done);
         com.unity3d.player.UnityPlayer.paid = true;
@@ -98,7 +98,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J15_APaidReviveBringsTheStageBack()
+    public void APaidReviveBringsTheStageBack()
     {
         Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"2&2\",\"speed\":6"));
         com.unity3d.player.UnityPlayer.paid = true;
@@ -113,7 +113,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J18_CustomerServiceIsCalledAfterConfirming()
+    public void CustomerServiceIsCalledAfterConfirming()
     {
         Player p = Host.Start("Select", Done);
         p.Tap("Button Setting");
@@ -124,7 +124,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J45_ASharedResultIsRewardedOnceADayAndAFailedShareSaysSo()
+    public void ASharedResultIsRewardedOnceADayAndAFailedShareSaysSo()
     {
         Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"2&2\""));
         Assert.Equal(7, cn.sharesdk.unity3d.ShareSDK.Config.Count);
@@ -148,7 +148,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J58_OneRequestPerUrlWithItsParametersAndCallbacksOnce()
+    public void OneRequestPerUrlWithItsParametersAndCallbacksOnce()
     {
         Player p = Host.Start("httptest");
         p.Wait(0.5f);
@@ -171,7 +171,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J59_TheLevelTesterDownloadsAStageAndPlaysIt()
+    public void TheLevelTesterDownloadsAStageAndPlaysIt()
     {
         Player p = Host.Start("SceneTest");
         p.Command("type Input 99");
@@ -195,7 +195,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void J60_TheUserDetailsMessageOrTheErrorIsShown()
+    public void TheUserDetailsMessageOrTheErrorIsShown()
     {
         Player p = Host.Start("httptest");
         p.Wait(0.5f);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The launched special balls (J31) and the fixed special balls (J32), each shot from the launcher.</summary>
+/// <summary>The launched special balls and the fixed special balls, each shot from the launcher.</summary>
 public class SpecialBallTests
 {
     const string Top = "r0 2 2 2 2 2 2 2 2 2\nr1 2 2 2 2 2 2 2 2 0\n";
@@ -23,7 +23,7 @@ public class SpecialBallTests
     static int Balls { get { return Stage.Group.ballGroupTran.GetComponentsInChildren<FixedBall>().Length; } }
 
     [Fact]
-    public void J31a_TheBombClearsTheRingsAroundWhereItStops()
+    public void TheBombClearsTheRingsAroundWhereItStops()
     {
         Shoot(Field, "1003", new Vector3(8, -5));
         Assert.True(Balls <= 34 - 6);
@@ -32,7 +32,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31b_TheArrowPiercesItsWayToTheTop()
+    public void TheArrowPiercesItsWayToTheTop()
     {
         Shoot(Field, "1002", new Vector3(8, -5));
         Assert.Equal(".", Stage.At(0, 6));
@@ -41,7 +41,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31c_TheBeamDestroysEveryBallOfTheColourItHits()
+    public void TheBeamDestroysEveryBallOfTheColourItHits()
     {
         Shoot(Field, "1004", new Vector3(8, -5));
         Assert.Equal(0, Count("RED"));
@@ -49,7 +49,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31d_LightningDestroysTheRowsFromItsReachDown()
+    public void LightningDestroysTheRowsFromItsReachDown()
     {
         Player p = Stage.Play(Field, Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"1007&2\""));
         BallsBll.PurchaseEffect(11);
@@ -60,7 +60,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31e_FreezeStopsTheFieldForTheFreezeTime()
+    public void FreezeStopsTheFieldForTheFreezeTime()
     {
         Shoot(Field, "1006", new Vector3(8, -5));
         Assert.Equal(MoveMode.Freeze, Stage.Group.moveMode);
@@ -69,7 +69,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31f_TheCounterWavePushesTheFieldUp()
+    public void TheCounterWavePushesTheFieldUp()
     {
         Player p = Stage.Play(Field, Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"1009&2\""));
         float y = Stage.Group.ballGroupTran.position.y;
@@ -78,7 +78,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31g_TheDoubleBallMatchesAnyColourForDoubleScore()
+    public void TheDoubleBallMatchesAnyColourForDoubleScore()
     {
         Shoot(Field, "1005", new Vector3(8, -5));
         Assert.Equal(0, Count("RED"));
@@ -87,21 +87,21 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J31g_TheMagicBallBreaksAWoodObstacle()
+    public void TheMagicBallBreaksAWoodObstacle()
     {
         Shoot(Top + "r2 3 3 3 3 200 3 3 3 3", "1008", new Vector3(0, -5));
         Assert.Equal(0, Count("WoodXBall"));
     }
 
     [Fact]
-    public void J32b_AnEmptyBallPopsOnContact()
+    public void AnEmptyBallPopsOnContact()
     {
         Shoot(Top + "r2 3 3 3 3 8 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal(0, Count("Empty"));
     }
 
     [Fact]
-    public void J32c_APearlCoinGivesFivePearls()
+    public void APearlCoinGivesFivePearls()
     {
         Shoot(Top + "r2 3 3 3 3 9 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal(0, Count("CoinBall"));
@@ -109,7 +109,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J32d_AFishGivesItsScore()
+    public void AFishGivesItsScore()
     {
         Shoot(Top + "r2 3 3 3 3 303 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal(0, Count("AnimalBall"));
@@ -120,7 +120,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J32e_ATreasureOpensAndCounts()
+    public void ATreasureOpensAndCounts()
     {
         Shoot(Top + "r2 3 3 3 3 401 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal(0, Count("TreasureBall"));
@@ -128,7 +128,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J32f_ADyeBallRecoloursItsNeighbours()
+    public void ADyeBallRecoloursItsNeighbours()
     {
         Shoot(Top + "r2 3 3 3 3 22 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal("RED", Stage.At(2, 3));
@@ -136,14 +136,14 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J32g_ASplitBallFillsItsEmptyNeighbours()
+    public void ASplitBallFillsItsEmptyNeighbours()
     {
         Shoot(Top + "r2 3 3 3 3 30 3 3 3 3", "2", new Vector3(0, -5));
         Assert.True(Count("RED") >= 1);
     }
 
     [Fact]
-    public void J32h_AVortexSwallowsTheShotAndPullsTheFieldDown()
+    public void AVortexSwallowsTheShotAndPullsTheFieldDown()
     {
         Player p = Stage.Play(Top + "r2 3 3 3 3 50 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"1&2\""));
         float y = Stage.Group.ballGroupTran.position.y;
@@ -153,7 +153,7 @@ public class SpecialBallTests
     }
 
     [Fact]
-    public void J32ij_WoodAndSkullStandAgainstACommonBall()
+    public void WoodAndSkullStandAgainstACommonBall()
     {
         Shoot(Top + "r2 3 3 3 200 43 3 3 3 3", "1", new Vector3(0, -5));
         Assert.Equal(1, Count("WoodXBall"));

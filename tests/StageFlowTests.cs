@@ -10,7 +10,7 @@ public class StageFlowTests
     static int Balls { get { return Stage.Group.ballGroupTran.GetComponentsInChildren<FixedBall>().Length; } }
 
     [Fact]
-    public void J33_TheBossFillsItsPlaceWithNewBalls()
+    public void TheBossFillsItsPlaceWithNewBalls()
     {
         Player p = Stage.Play("r0 2 2 0 0 0 0 0 2 2\nr1 2 2 0 0 0 0 2 2 0\nr2 2 2 2 0 0 0 2 2 2\nr3 3 3 3 3 255 3 3 3 3", Stage.Order("1&2").Replace("\"boss\":0,\"bosslv\":0", "\"boss\":1,\"bosslv\":1"));
         Assert.NotNull(Object.FindObjectOfType(typeof(Boss)));
@@ -22,7 +22,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J34_TheStarBarFillsAndLightsTheStarsReached()
+    public void TheStarBarFillsAndLightsTheStarsReached()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&1").Replace("\"score1\":100,\"score2\":200,\"score3\":300", "\"score1\":5,\"score2\":50,\"score3\":100"));
         Stage.ShootBelow(p, 3, 2);
@@ -33,7 +33,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J36_TheArrowToolLoadsAnArrowThenCoolsDown()
+    public void TheArrowToolLoadsAnArrowThenCoolsDown()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&2&2"));
         BallsBll.AddBombNum(3);
@@ -52,7 +52,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J37_TheCounterWaveToolIsUsedOnlyWhileOneIsOwned()
+    public void TheCounterWaveToolIsUsedOnlyWhileOneIsOwned()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&2&2"));
         p.Tap("Sprite Prop 2");
@@ -66,7 +66,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J38_BuyingAToolInGameGoesToTheBillingWhichDeclines()
+    public void BuyingAToolInGameGoesToTheBillingWhichDeclines()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&2"));
         p.Tap("Sprite Buy Button");
@@ -80,7 +80,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J42_TheNextStageIsPlayedFromTheSuccessPanel()
+    public void TheNextStageIsPlayedFromTheSuccessPanel()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("2&2"));
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 2)), 10);
@@ -93,7 +93,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J46_TheTutorialStageWelcomesThenTeachesTheSwap()
+    public void TheTutorialStageWelcomesThenTeachesTheSwap()
     {
         Store.Fresh();
         Engine.Log = s => { };
@@ -116,7 +116,7 @@ public class StageFlowTests
     }
 
     [Fact]
-    public void J47_TheStageKeepsItsScoreAndShootDownShare()
+    public void TheStageKeepsItsScoreAndShootDownShare()
     {
         Player p = Stage.Play(Stage.Rows, Stage.Order("1&1"));
         Stage.ShootBelow(p, 3, 2);
