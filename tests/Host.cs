@@ -9,11 +9,11 @@ public static class Host
     public static Player Start(string scene, System.Action setup = null)
     {
         Store.Fresh();
-        if (setup != null) setup();
         Constants.TestMode = false;
         Constants.GuideMode = false;
         Constants.FromGuide = false;
         com.unity3d.player.UnityPlayer.paid = false;
+        if (setup != null) setup();
         Logs.Clear();
         Engine.Log = s => Logs.Add(s);
         Player player = new Player();

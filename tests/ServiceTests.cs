@@ -100,7 +100,7 @@ public class ServiceTests
     [Fact]
     public void APaidReviveBringsTheStageBack()
     {
-        Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"2&2\",\"speed\":6"));
+        Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Order("2&2", ",\"speed\":6"));
         com.unity3d.player.UnityPlayer.paid = true;
         MMPay.GetInstance().SetCallBackName("Game Manager");
         p.Wait(30);
@@ -126,7 +126,7 @@ public class ServiceTests
     [Fact]
     public void ASharedResultIsRewardedOnceADayAndAFailedShareSaysSo()
     {
-        Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"2&2\""));
+        Player p = Stage.Play("r0 2 2 2 2 2 2 2 2 2\nr1 3 3 1 1 255 3 3 3 3", Stage.Order("2&2"));
         Assert.Equal(7, cn.sharesdk.unity3d.ShareSDK.Config.Count);
         Stage.Shoot(p, Stage.Group.GetRealPos(new VectorCoor(4, 1)), 10);
         File.Delete(Application.persistentDataPath + "/screencapture.jpg");

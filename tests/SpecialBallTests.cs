@@ -10,7 +10,7 @@ public class SpecialBallTests
 
     static Player Shoot(string grid, string launched, Vector3 at)
     {
-        Player p = Stage.Play(grid, Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"" + launched + "&2&2\""));
+        Player p = Stage.Play(grid, Stage.Order(launched + "&2&2"));
         Stage.Shoot(p, at, 3);
         return p;
     }
@@ -51,7 +51,7 @@ public class SpecialBallTests
     [Fact]
     public void LightningDestroysTheRowsFromItsReachDown()
     {
-        Player p = Stage.Play(Field, Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"1007&2\""));
+        Player p = Stage.Play(Field, Stage.Order("1007&2"));
         BallsBll.PurchaseEffect(11);
         Assert.Equal(1, Code.EasyDecode(Constants.LightRow));
         Stage.Shoot(p, new Vector3(8, -5), 3);
@@ -71,7 +71,7 @@ public class SpecialBallTests
     [Fact]
     public void TheCounterWavePushesTheFieldUp()
     {
-        Player p = Stage.Play(Field, Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"1009&2\""));
+        Player p = Stage.Play(Field, Stage.Order("1009&2"));
         float y = Stage.Group.ballGroupTran.position.y;
         Stage.Shoot(p, new Vector3(8, -5), 3);
         Assert.True(Stage.Group.ballGroupTran.position.y >= y + 5 * Code.EasyDecode(Constants.WaveLine) - 1);
@@ -145,7 +145,7 @@ public class SpecialBallTests
     [Fact]
     public void AVortexSwallowsTheShotAndPullsTheFieldDown()
     {
-        Player p = Stage.Play(Top + "r2 3 3 3 3 50 3 3 3 3", Stage.Meta.Replace("\"order\":\"\"", "\"order\":\"1&2\""));
+        Player p = Stage.Play(Top + "r2 3 3 3 3 50 3 3 3 3", Stage.Order("1&2"));
         float y = Stage.Group.ballGroupTran.position.y;
         Stage.Shoot(p, new Vector3(0, -5), 3);
         Assert.Equal(0, Count("RED"));

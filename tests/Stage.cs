@@ -22,16 +22,12 @@ public static class Stage
         if (level != null) File.Delete(level);
         string file = level = Path.Combine(Path.GetTempPath(), "bubble-level-" + Path.GetRandomFileName() + ".txt");
         File.WriteAllText(file, grid + "\n" + meta);
-        Store.Fresh();
-        Host.Logs.Clear();
-        Engine.Log = s => Host.Logs.Add(s);
-        Constants.GuideMode = false;
-        Constants.FromGuide = false;
-        Constants.TestMode = true;
-        PlayerPrefs.SetString("LevelName", "5");
-        PlayerPrefs.SetString("FilePath", file);
-        Player p = new Player();
-        p.Start("Game");
+        Player p = Host.Start("Game", () =>
+        {
+            Constants.TestMode = true;
+            PlayerPrefs.SetString("LevelName", "5");
+            PlayerPrefs.SetString("FilePath", file);
+        });
         p.Wait(3.5f);
         return p;
     }
